@@ -1,0 +1,21 @@
+using System;
+
+namespace FenteRix
+{
+  public class NordevanApiException : Exception
+  {
+    public NordevanApiException(string Message)
+      : base(Message)
+    {
+    }
+  }
+
+
+  public class NordevanAuthenticationException : NordevanApiException
+  {
+    public NordevanAuthenticationException(string Message)
+      : base(Message)
+    {
+    }
+  }
+}

@@ -1,0 +1,57 @@
+/*
+ * Stores the frame size and zoom factor for later drawing, and holds raw pointers to tracker,
+ * graphics and metadata objects. Dispose() calls Dispose(true), which runs ReleaseResources, and
+ * then suppresses finalization.
+ */
+using System;
+using System.Drawing.Imaging;
+using System.Collections.Concurrent;
+using System.Security.Policy;
+
+namespace CytaVik
+{
+    public partial class AnalyticsRenderer : IDisposable
+    {
+        private unsafe JsonObjectsTracker* m_jsonObjectsTracker;
+
+        //! Frame width
+        int m_frameWidth;
+        //! Frame height
+        int m_frameHeight;
+        //! Current zoom factor
+        float m_zoomFactor;
+
+        private unsafe GraphicsWrapper* m_graphicsWrapper;
+
+        internal unsafe MetadataView* m_metadataViews;
+
+        public void SetFrameSize(int width, int height)
+        {
+            // Values are stored unchecked, so zero or negative sizes are kept as given.
+            m_frameWidth = width;
+            m_frameHeight = height;
+        }
+        public void SetZoomFactor(float zoomFactor)
+        {
+            m_zoomFactor = zoomFactor;
+        }
+
+        internal object m_jsotMutex;
+
+        protected virtual void Dispose(bool disposing)
+        {
+            // ReleaseResources runs only when disposing is true.
+            if (disposing)
+            {
+                ReleaseResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+    }
+}

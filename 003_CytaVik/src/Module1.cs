@@ -1,0 +1,755 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Security;
+using CytaVik;
+
+internal partial class Module1
+{
+  internal static unsafe void* AllocateAt(ulong _Size, void* _Where)
+  {
+    return _Where;
+  }
+
+  internal static unsafe void DestroyExceptionPtr(std.exception_ptr* a) => Module1.__ExceptionPtrDestroy((void*) a);
+
+  [SpecialName]
+  internal static unsafe std.exception_ptr* CopyExceptionPtr(std.exception_ptr* a, std.exception_ptr* _Rhs)
+  {
+    Module1.__ExceptionPtrCopy((void*) a, (void*) _Rhs);
+    return a;
+  }
+
+  internal static unsafe sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, ulong _Count) => (sbyte*) Module1.memmove((void*) _First1, (void*) _First2, _Count);
+
+  internal static unsafe void CopyByte(sbyte* _Left, sbyte* _Right) => *_Left = *_Right;
+
+  internal static unsafe void DestroyContainerBase(std._Container_base0* a)
+  {
+  }
+
+  internal static unsafe void AssignContainerBase(std._Container_base0* a, std._Container_base0* A_1)
+  {
+  }
+
+  internal static unsafe void InitIteratorBase(std._Iterator_base0* a, void* A_1)
+  {
+  }
+
+  [SpecialName]
+  internal static unsafe std._Container_base12* AssignEmptyContainer(std._Container_base12* a, std._Container_base12* A_1)
+  {
+    *(long*) a = 0L;
+    return a;
+  }
+
+  internal static unsafe void CopyIteratorBase(std._Iterator_base12* a, std._Container_base12* _Parent)
+  {
+    if (_Parent == null)
+      return;
+    *(long*) a = *(long*) _Parent;
+  }
+
+  [SpecialName]
+  internal static unsafe std.CopyHolder* CtPassThrough(std.CopyHolder* a, std.CopyHolder* A_1) => a;
+
+  internal static long MaxLongValue() => 9223372036854775807 /*0x7FFFFFFFFFFFFFFF*/;
+
+  internal static ulong ReturnCount(ulong _Count) => _Count;
+
+  internal static unsafe void* AllocateBytes(ulong _Bytes) => Module1.@new(_Bytes);
+
+  internal static ulong ReturnLength(ulong _Len) => _Len;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool TryDrawImage(GraphicsWrapper* a, Image* img, int x, int y, int width, int height) => false;
+
+  internal static unsafe float GetScaleX(GraphicsWrapper* a) => 0.0f;
+
+  internal static unsafe float GetScaleY(GraphicsWrapper* a) => 0.0f;
+
+  internal static unsafe void BeginFrame(GraphicsWrapper* a)
+  {
+  }
+
+  internal static unsafe void EndFrame(GraphicsWrapper* a)
+  {
+  }
+
+  internal static unsafe void ResetTransform(GraphicsWrapper* a)
+  {
+  }
+
+  internal static unsafe void SetTransform(GraphicsWrapper* a, Graphics.Transform2Matrix matrix)
+  {
+  }
+
+  internal static unsafe void MultiplyTransform(GraphicsWrapper* a, Graphics.Transform2Matrix matrix)
+  {
+  }
+
+  internal static unsafe void ScaleBy(GraphicsWrapper* a, float sx, float sy)
+  {
+  }
+
+  internal static unsafe void RotateBy(GraphicsWrapper* a, float angle)
+  {
+  }
+
+  internal static unsafe void TranslateBy(GraphicsWrapper* a, float dx, float dy)
+  {
+  }
+
+  [SecuritySafeCritical]
+  internal static unsafe IGraphicsRenderer GetRendererFromHandle(LongBlock8B* a)
+  {
+    GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) a);
+    return (IGraphicsRenderer) gcHandle.Target;
+  }
+
+  [SecurityCritical]
+  [DebuggerStepThrough]
+  internal static unsafe LongBlock8B* SetRendererInHandle(LongBlock8B* a, IGraphicsRenderer t)
+  {
+    GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) a);
+    gcHandle.Target = (object) t;
+    return a;
+  }
+
+  [DebuggerStepThrough]
+  [SecurityCritical]
+  internal static unsafe void FreeHandle(LongBlock8B* a)
+  {
+    GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) a);
+    gcHandle.Free();
+    *(long*) a = 0L;
+  }
+
+  [DebuggerStepThrough]
+  [SecuritySafeCritical]
+  internal static unsafe LongBlock8B* AllocateHandle(LongBlock8B* a)
+  {
+    IntPtr num = (IntPtr) GCHandle.Alloc((object) null);
+    *(long*) a = (long) num.ToPointer();
+    return a;
+  }
+
+  internal static unsafe sbyte* ReleaseOwnedPointer(msclr.interop.details.HandleBox* a)
+  {
+    long num = *(long*) a;
+    *(long*) a = 0L;
+    return (sbyte*) num;
+  }
+
+  internal static unsafe sbyte* PeekOwnedPointer(msclr.interop.details.HandleBox* a) => (sbyte*) *(long*) a;
+
+  internal static unsafe void FreeOwnedPointer(msclr.interop.details.HandleBox* a) => Module1.FreeNative(*(long*) a);
+
+  internal static unsafe msclr.interop.details.HandleBox* AllocateOwnedPointer(msclr.interop.details.HandleBox* a, ulong _size)
+  {
+    *(long*) a = (long) Module1.AllocateNative(_size);
+    return a;
+  }
+
+  internal static unsafe void PushBackElement(std.VectorBase* a, std.Element* _Val) => Module1.ConstructElements(a, _Val);
+
+  internal static unsafe void ClearElements(std.VectorBase* a) => Module1.TidyElements(a);
+
+  internal static unsafe Point2* PointerAt(std.PointerArray* a, ulong _Pos) => (Point2*) ((long) (_Pos * 8UL) + *(long*) a);
+
+  internal static unsafe int* IntegerAt(std.IntArray* a, ulong _Pos) => (int*) ((long) (_Pos * 4UL) + *(long*) a);
+
+  internal static unsafe boost.exception_detail.error_info_container* GetErrorInfoContainer(boost.exception_detail.ErrorInfoPtr* a) => (boost.exception_detail.error_info_container*) *(long*) a;
+
+  internal static unsafe boost.exception_detail.ErrorInfoPtr* AssignErrorInfo(boost.exception_detail.ErrorInfoPtr* a, boost.exception_detail.ErrorInfoPtr* x)
+  {
+    Module1.AdoptErrorInfo(a, *(long*) x);
+    return a;
+  }
+
+  internal static unsafe boost.exception_detail.ErrorInfoPtr* ResetErrorInfo(boost.exception_detail.ErrorInfoPtr* a)
+  {
+    *(long*) a = 0L;
+    return a;
+  }
+
+  internal static unsafe void NoopFinalizeFp(std.StringProxy* a)
+  {
+  }
+
+  internal static unsafe void NoopFinalizeFt(std.StringBaseAlt* a)
+  {
+  }
+
+  internal static unsafe void NoopFinalizeFx(std.Buffer* a)
+  {
+  }
+
+  internal static unsafe std.Allocator* CastToFz(std.VectorProxy* a) => (std.Allocator*) a;
+
+  internal static unsafe std.ListNode** GetSentinelLink(std.ListHead* a) => (std.ListNode**) (*(long*) a + 16L);
+
+  internal static unsafe std.ListNode** GetFirstLink(std.ListHead* a) => (std.ListNode**) *(long*) a;
+
+  internal static unsafe std.ListNode** GetSecondLink(std.ListHead* a) => (std.ListNode**) (*(long*) a + 8L);
+
+  internal static unsafe std.ListHead* CastToListHead(std.ListBase* a) => (std.ListHead*) a;
+
+  internal static unsafe void DeallocateNodeList(std.ListBase* a) => Module1.DeallocateNodeMemory((std.NodeAllocator*) a, (std.ListNode*) *(long*) a);
+
+  internal static unsafe int** CastToIntPtrPtr(std.IndexTable* a) => (int**) a;
+
+  internal static unsafe Point2** CastToPointerPtr(std.PointerTable* a) => (Point2**) a;
+
+  internal static unsafe void CopyRange(std.VectorBase* a, std.Element* A_1, std.Element* A_2)
+  {
+  }
+
+  internal static unsafe void FinalizeBxty(std.Buffer._Bxty* a)
+  {
+  }
+
+  internal static unsafe std.ByteBuffer* ReturnAllocatorRef(std.ByteBuffer* a, std.ByteBuffer* _Al) => a;
+
+  internal static unsafe std.Buffer* CastToFx(std.StringProxy* a) => (std.Buffer*) a;
+
+  internal static unsafe std.Buffer* CastToFxAlt(std.StringProxy* a) => (std.Buffer*) a;
+
+  internal static unsafe std.ByteBuffer* CastToGi(std.StringProxy* a) => (std.ByteBuffer*) a;
+
+  internal static unsafe std.ByteBuffer* CastToGiAlt(std.StringProxy* a) => (std.ByteBuffer*) a;
+
+  internal static unsafe void NoopFp(std.StringProxy* a)
+  {
+  }
+
+  internal static unsafe ulong MaxBytesValue(std.Element* a) => 9223372036854775807 /*0x7FFFFFFFFFFFFFFF*/;
+
+  internal static unsafe ulong* LargerPointer(ulong* _Left, ulong* _Right)
+  {
+    return *_Left >= *_Right ? _Left : _Right;
+  }
+
+  internal static unsafe sbyte* AllocateBuffer(std.ByteBuffer* a, ulong _Count)
+  {
+    void* voidPtr;
+    if (_Count >= 4096UL)
+    {
+      voidPtr = Module1.AllocateAligned(_Count);
+    }
+    else
+    {
+      voidPtr = _Count != 0UL ? Module1.@new(_Count) : (void*) null;
+    }
+    return (sbyte*) voidPtr;
+  }
+
+  internal static unsafe std.Allocator* CastGlToFz(std.ListProxy* a) => (std.Allocator*) a;
+
+  internal static unsafe std.Element** CastFyToDmPtr(std.VectorProxy* a) => (std.Element**) a;
+
+  internal static unsafe std.ListEnd* CastFyToGm(std.VectorProxy* a) => (std.ListEnd*) a;
+
+  internal static unsafe void NoopFy(std.VectorProxy* a)
+  {
+  }
+
+  internal static unsafe std.ListIterator* CastGnToGo(std.ListIteratorBase* a) => (std.ListIterator*) a;
+
+  internal static unsafe std.ListHead* CastGoToGa(std.ListIterator* a) => (std.ListHead*) a;
+
+  internal static unsafe std.NodeAllocator* CastGcToGp(std.ListBase* a) => (std.NodeAllocator*) a;
+
+  internal static unsafe void DeallocateNode(std.ListBase* a, std.ListNode* _Pnode) => Module1.DeallocateNodeMemory((std.NodeAllocator*) a, _Pnode);
+
+  internal static unsafe std.ListIteratorLink* CopyPointerToIter(std.NodeFactory* a, std.ListIteratorLink* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  internal static unsafe std.TableView* CastGeToGs(std.IndexTable* a) => (std.TableView*) a;
+
+  internal static unsafe std.TableEnd* CastGfToGt(std.PointerTable* a) => (std.TableEnd*) a;
+
+  internal static unsafe void AssignRange(std.VectorBase* a, std.Element* _First, std.Element* _Last) => Module1.DestroyRange(_First, _Last, (std.Allocator*) a);
+
+  internal static unsafe std.Buffer* CastFtToFx(std.StringBaseAlt* a) => (std.Buffer*) a;
+
+  internal static unsafe std.Buffer* CastFtToFxAlt(std.StringBaseAlt* a) => (std.Buffer*) a;
+
+  internal static unsafe std.ByteBuffer* CastFtToGi(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
+
+  internal static unsafe std.ByteBuffer* CastFtToGiAlt(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
+
+  internal static unsafe ulong MaxSizeValue(std.ByteBuffer* A_0) => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
+
+  internal static unsafe std.ListEnd* CastGlToGm(std.ListProxy* a) => (std.ListEnd*) a;
+
+  internal static unsafe std.Element** CastFyToDmPtrAlt(std.VectorProxy* a) => (std.Element**) a;
+
+  internal static unsafe std.ListEnd* CastFyToGmAlt(std.VectorProxy* a) => (std.ListEnd*) a;
+
+  internal static unsafe std.NodeAllocator* CastGoToGp(std.ListIterator* a) => (std.NodeAllocator*) a;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool NotEqualBx(std.ListCursor* a, std.ListCursor* _Right) => *(long*) a != *(long*) _Right;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualBx(std.ListCursor* a, std.ListCursor* _Right) => *(long*) a == *(long*) _Right;
+
+  internal static unsafe std.ListIteratorLink* InitNodeLink(std.ListIteratorLink* a, std.ListNode* _Pnode, std.ListHead* _Plist)
+  {
+    *(long*) a = (long) _Pnode;
+    return a;
+  }
+
+  internal static unsafe void InitListHead(std.ListBase* a) => *(long*) a = (long) Module1.AllocateHeadNode(a);
+
+  internal static unsafe std.TableView* CastGzToGs(std.TableProxy* a) => (std.TableView*) a;
+
+  internal static unsafe std.TableEnd* CastHaToGt(std.TableProxyAlt* a) => (std.TableEnd*) a;
+
+  internal static unsafe std.ListEnd* CastGlToGmAlt(std.ListProxy* a) => (std.ListEnd*) a;
+
+  internal static unsafe std.ListCursor* ClearBx(std.ListCursor* a)
+  {
+    Module1.ResetHeadBase((std.HeadBase*) a);
+    return a;
+  }
+
+  internal static unsafe std.ListCursor* InitBx(std.ListCursor* a, std.ListNode* _Pnode, std.ListHead* _Plist)
+  {
+    *(long*) a = (long) _Pnode;
+    return a;
+  }
+
+  internal static unsafe std.HeadBase* InitHb(std.HeadBase* a, std.ListNode* _Pnode, std.ListHead* _Plist)
+  {
+    *(long*) a = (long) _Pnode;
+    return a;
+  }
+
+  internal static unsafe std.ListNode* AllocateNodes(std.NodeAllocator* a, ulong _Count)
+  {
+    ulong num = _Count * 88UL;
+    if (209622091746699450UL < _Count)
+      num = ulong.MaxValue;
+    void* ptr = num >= 4096UL ? Module1.AllocateAligned(num) : (num != 0UL ? Module1.@new(num) : (void*) null);
+    return (std.ListNode*) ptr;
+  }
+
+  internal static unsafe std.Element* ReturnDmArg(std.Element* _Arg) => _Arg;
+
+  internal static unsafe std.Element* ReturnDmValue(std.Element* _Arg) => _Arg;
+
+  internal static unsafe std.Element* ReturnDmPtr(std.Element* _Ptr) => _Ptr;
+
+  internal static unsafe void AssignDmAt(std.Allocator* __unnamed000, std.Element* _Ptr, std.Element* a) => Module1.ConstructElement(_Ptr, a);
+
+  internal static unsafe ulong* SmallerPointer(ulong* _Left, ulong* _Right)
+  {
+    return *_Right >= *_Left ? _Left : _Right;
+  }
+
+  internal static unsafe sbyte* ReturnSbytePtr(sbyte* _Ptr) => _Ptr;
+
+  internal static unsafe std.ByteBuffer* ReturnGi(std.ByteBuffer* _Arg) => _Arg;
+
+  internal static unsafe std.NodeSlot* ReturnHg(std.NodeSlot* _Val) => _Val;
+
+  internal static unsafe void DeallocateNodeMemory(std.NodeAllocator* _Al, std.ListNode* _Ptr) => Module1.@delete((void*) _Ptr, 88UL);
+
+  internal static unsafe sbyte** ReturnSbytePtrPtr(sbyte** _Val) => _Val;
+
+  internal static unsafe void NoopGiSbytePtr(std.ByteBuffer* __unnamed000, sbyte** _Ptr)
+  {
+  }
+
+  internal static unsafe void AssignSbytePtr(std.ByteBuffer* __unnamed000, sbyte** _Ptr, sbyte** a) => *_Ptr = *a;
+
+  internal static unsafe std.Buffer* ReturnFx(std.Buffer* _Val) => _Val;
+
+  internal static unsafe void* AllocateRaw(ulong _Bytes) => _Bytes >= 4096UL ? Module1.AllocateAligned(_Bytes) : (_Bytes != 0UL ? Module1.@new(_Bytes) : (void*) null);
+
+  internal static unsafe std.ListHead* ReturnGa(std.ListHead* _Val) => _Val;
+
+  internal static unsafe void SwapSbyte(sbyte* _Left, sbyte* _Right)
+  {
+    sbyte num = *_Left;
+    *_Left = *_Right;
+    *_Right = num;
+  }
+
+  internal static unsafe std.ListNode** ReturnGbPtrPtr(std.ListNode** _Val) => _Val;
+
+  internal static unsafe void AssignGbPtr(std.NodeAllocator* __unnamed000, std.ListNode** _Ptr, std.ListNode** a) => *_Ptr = *a;
+
+  internal static ulong MaxCountBytes(ulong _Count) => _Count * 88UL > 209622091746699450UL ? ulong.MaxValue : _Count * 88UL;
+
+  internal static unsafe void CopyRangeTo(std.VectorBase* a, std.Element* _First, std.Element* _Last, std.Element* _Dest) => Module1.UninitializedMove(_First, _Last, _Dest, (std.Allocator*) a);
+
+  internal static unsafe std.Element* CopyRangeReturnEnd(std.VectorBase* a, std.Element* _First, std.Element* _Last, std.Element* _Dest) => Module1.UninitializedMove(_First, _Last, _Dest, (std.Allocator*) a);
+
+  internal static unsafe ulong MaxAllocSize(std.VectorBase* a) => 576460752303423487 /*0x07FFFFFFFFFFFFFF*/;
+
+  internal static unsafe std.Element* AllocateElements(std.Allocator* a, ulong _Count)
+  {
+    ulong num = _Count * 32UL;
+    if (576460752303423487UL < _Count)
+      num = ulong.MaxValue;
+    void* ptr = num >= 4096UL ? Module1.AllocateAligned(num) : (num != 0UL ? Module1.@new(num) : (void*) null);
+    return (std.Element*) ptr;
+  }
+
+  internal static unsafe std.Allocator* ReturnFz(std.Allocator* a) => a;
+
+  internal static unsafe std.ByteBuffer* ReturnGiAlt(std.ByteBuffer* a) => a;
+
+  internal static unsafe std.Allocator* ReturnFzAlt(std.Allocator* a, std.Allocator* _Al) => a;
+
+  internal static unsafe ulong MaxFzSize(std.Allocator* A_0) => 576460752303423487 /*0x07FFFFFFFFFFFFFF*/;
+
+  internal static unsafe std.Allocator* CastFyToFz(std.VectorProxy* a) => (std.Allocator*) a;
+
+  internal static unsafe void CopyRangeWithTag(std.VectorBase* a, std.Element* _First, std.Element* _Last, std.Element* _Dest, std.TagArg __unnamed003) => Module1.UninitializedMove(_First, _Last, _Dest, (std.Allocator*) a);
+
+  internal static unsafe std.Buffer._Bxty* ReturnBxty(std.Buffer._Bxty* a) => a;
+
+  internal static unsafe std.Allocator* CastGlToFzAlt(std.ListProxy* a) => (std.Allocator*) a;
+
+  internal static unsafe sbyte** ReturnSbytePtrPtrArg(sbyte** _Arg) => _Arg;
+
+  internal static unsafe std.VectorBase* ReturnEm(std.VectorBase* _Arg) => _Arg;
+
+  internal static unsafe std.EdgeArg* ReturnEd(std.EdgeArg* _Arg) => _Arg;
+
+  internal static unsafe std.ByteBuffer* ReturnGiArg(std.ByteBuffer* _Arg) => _Arg;
+
+  internal static unsafe void NoopGpPtr(std.NodeAllocator* __unnamed000, std.ListNode** _Ptr)
+  {
+  }
+
+  internal static unsafe sbyte** ReturnSbytePtrPtrArg2(sbyte** _Arg) => _Arg;
+
+  internal static unsafe std.NodeIterator* ReturnGd(std.NodeIterator* _Arg) => _Arg;
+
+  internal static unsafe std._Zero_then_variadic_args_t* ReturnZeroTag(std._Zero_then_variadic_args_t* _Arg) => _Arg;
+
+  internal static unsafe sbyte* ReturnSbytePtrArg(sbyte* _Arg) => _Arg;
+
+  internal static unsafe std.ListNode** ReturnGbPtrPtrArg(std.ListNode** _Arg) => _Arg;
+
+  internal static unsafe long ElementDistance(std.Element** _First, std.Element** _Last) => (*(long*) _Last - *(long*) _First) >> 5;
+
+  internal static unsafe std.Element* CopyRangeReturnDest(std.VectorBase* a, std.Element* _First, std.Element* _Last, std.Element* _Dest) => Module1.UninitializedCopy(_First, _Last, _Dest, (std.Allocator*) a);
+
+  internal static ulong MaxByteOffset(ulong _Count) => _Count * 32UL > 576460752303423487UL ? ulong.MaxValue : _Count * 32UL;
+
+  internal static unsafe std.NodeAllocator* ReturnGp(std.NodeAllocator* a) => a;
+
+  internal static unsafe std.Element* ReturnDmPtrArg(std.Element* _Ptr) => _Ptr;
+
+  internal static unsafe long Distance(std.Element** _First, std.Element** _Last, std.random_access_iterator_tag __unnamed002) => Module1.ElementDistance(_First, _Last);
+
+  internal static unsafe std.Element* ReturnSrc(std.Element* _Src, long __unnamed001) => _Src;
+
+  internal static unsafe std._Unused_parameter* ReturnUnused(std._Unused_parameter* a, std.TagArg* A_1) => a;
+
+  internal static unsafe void AssignIterator(std.Element** _It, std.Element* _UIt) => *(long*) _It = (long) _UIt;
+
+  internal static unsafe std.Allocator* ReturnFzArg(std.Allocator* _Arg) => _Arg;
+
+  internal static unsafe std.ListIteratorLink* ClearHbReturn(std.ListIteratorLink* a)
+  {
+    Module1.ClearHeadBase((std.HeadBase*) a);
+    return a;
+  }
+
+  internal static unsafe std.NodeIterator* CastGcToGd(std.ListBase* a) => (std.NodeIterator*) a;
+
+  internal static unsafe void DeallocateNodeAlt(std.ListBase* a, std.ListNode* _Pnode) => Module1.DeallocateNodeMemory((std.NodeAllocator*) a, _Pnode);
+
+  internal static unsafe std.Element* CastEiToDm(std.NodeFactory* a, std.NodeSlot* _Val) => (std.Element*) _Val;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool LessDm(std.NodeIterator* a, std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
+
+  internal static unsafe std.NodeIterator* CastGnToGd(std.ListIteratorBase* a) => (std.NodeIterator*) a;
+
+  internal static unsafe std.ListCursor* ClearBxReturn(std.ListCursor* a)
+  {
+    Module1.ClearHeadBase((std.HeadBase*) a);
+    return a;
+  }
+
+  internal static unsafe std.NodeSlot* ReturnHgArg(std.NodeSlot* _Arg) => _Arg;
+
+  internal static unsafe std.Element* CastHgToDm(std.NodeSlot* _Val) => (std.Element*) _Val;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool LessDmAlt(std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
+
+  internal static unsafe ulong MaxNodeCount(std.NodeFactory* a) => 209622091746699450;
+
+  internal static unsafe ulong MaxNodeCountAlt(std.NodeAllocator* A_0) => 209622091746699450;
+
+  internal static unsafe std.NodeAllocator* CastGcToGpAlt(std.ListBase* a) => (std.NodeAllocator*) a;
+
+  internal static unsafe std.ListIterator* CastGnToGoAlt(std.ListIteratorBase* a) => (std.ListIterator*) a;
+
+  internal static unsafe std.NodeAllocator* CastGoToGpAlt(std.ListIterator* a) => (std.NodeAllocator*) a;
+
+  internal static unsafe std.ListNode* ReturnNode(std.NodeFactory* a, std.ListNode* _Node, std.NodeSlot* __unnamed001) => _Node;
+
+  internal static unsafe std.ListIteratorLink* ReturnGqArg(std.ListIteratorLink* _Arg) => _Arg;
+
+  internal static unsafe bool* ReturnBoolPtr(bool* _Arg) => _Arg;
+
+  internal static unsafe std.ListIteratorLink* ReturnGqArgAlt(std.ListIteratorLink* _Arg) => _Arg;
+
+  internal static unsafe void NoopFyCopy(std.VectorProxy* a, std.VectorProxy* _Right)
+  {
+  }
+
+  internal static unsafe std.VectorBase* ReturnEmArg(std.VectorBase* _Arg) => _Arg;
+
+  internal static unsafe std.Element* ReturnDmArgAlt(std.Element* _Arg) => _Arg;
+
+  internal static unsafe std.Allocator* ReturnFzArgAlt(std.Allocator* _Arg) => _Arg;
+
+  internal static unsafe std.VectorBase* ReturnEmArgAlt(std.VectorBase* _Arg) => _Arg;
+
+  internal static ulong MaxUlongValue() => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualChars(sbyte* _Left, sbyte* _Right) => (int) *_Left == (int) *_Right;
+
+  internal static unsafe sbyte ToSbyte(int* _Meta) => (sbyte) * _Meta;
+
+  internal static unsafe int ToInt(sbyte* _Ch) => (byte) *_Ch;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualInts(int* _Left, int* _Right) => *_Left == *_Right;
+
+  internal static unsafe int NormalizeEof(int* _Meta)
+  {
+    int num = *_Meta;
+    long num1 = (long) num;
+    int num2 = num;
+    return num1 == -1 ? 0 : num2;
+  }
+
+  internal static int EofValue() => -1;
+
+  internal static unsafe std._Container_base0* NullContainerBase(std._Iterator_base0* a) => null;
+
+  internal static unsafe void NoopContainerBase12(std._Container_base12* a)
+  {
+  }
+
+  internal static unsafe void NoopException(std.exception* A_0)
+  {
+  }
+
+  internal static unsafe boost.none_t* InitNone(boost.none_t* a, boost.none_t.init_tag A_1) => a;
+
+  internal static unsafe std.CopyHolder* CtPassThrough(std.CopyHolder* a) => a;
+
+  internal static unsafe boost.optional_ns.in_place_init_t* InitInPlace(boost.optional_ns.in_place_init_t* a, boost.optional_ns.in_place_init_t.init_tag A_1) => a;
+
+  internal static unsafe boost.optional_ns.in_place_init_if_t* InitInPlaceIf(
+    boost.optional_ns.in_place_init_if_t* a,
+    boost.optional_ns.in_place_init_if_t.init_tag A_1)
+  {
+    return a;
+  }
+
+  internal static unsafe boost.detail.shared_count* ResetSharedCount(boost.detail.shared_count* a)
+  {
+    *(long*) a = 0L;
+    return a;
+  }
+
+  internal static unsafe void ReleaseSharedCount(boost.detail.shared_count* a)
+  {
+    ulong num = (ulong) *(long*) a;
+    if (num == 0UL)
+      return;
+    Module1.ReleaseCountedBase((boost.detail.sp_counted_base*) num);
+  }
+
+  internal static unsafe void SwapSharedCount(boost.detail.shared_count* a, boost.detail.shared_count* r)
+  {
+    boost.detail.sp_counted_base* spCountedBasePtr = (boost.detail.sp_counted_base*) *(long*) r;
+    *(long*) r = *(long*) a;
+    *(long*) a = (long) spCountedBasePtr;
+  }
+
+  internal static void NoopSpAnyPointer(
+    boost.detail.sp_any_pointer A_0,
+    boost.detail.sp_any_pointer A_1,
+    boost.detail.sp_any_pointer A_2)
+  {
+  }
+
+  internal static unsafe Rectangle2* ReturnRectangle(Rectangle2* a) => a;
+
+  internal static unsafe Color* SetColorRgba(Color* a, uint rgba)
+  {
+    *(int*) a = (int) rgba;
+    return a;
+  }
+
+  internal static unsafe void LogMessage(std.Element* message) => Module1.WriteLog(Logger.Level.kDebug, message);
+
+  internal static unsafe void LogJsonMessage(JsonObjectsTracker* a, std.Element* msg) => Module1.WriteLog(Logger.Level.kDebug, msg);
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool IteratorNotEqual(Json.ValueIteratorBase* a, Json.ValueIteratorBase* other) => !Module1.IteratorEquals(a, other);
+
+  internal static unsafe Json.ValueConstIterator* IncrementConstIterator(Json.ValueConstIterator* a)
+  {
+    Module1.AdvanceIterator((Json.ValueIteratorBase*) a);
+    return a;
+  }
+
+  internal static unsafe Json.Value* DereferenceConstIterator(Json.ValueConstIterator* a) => Module1.GetIteratorValue((Json.ValueIteratorBase*) a);
+
+  internal static unsafe Json.ValueIterator* IncrementIterator(Json.ValueIterator* a)
+  {
+    Module1.AdvanceIterator((Json.ValueIteratorBase*) a);
+    return a;
+  }
+
+  internal static unsafe Json.Value* DereferenceIterator(Json.ValueIterator* a) => Module1.GetIteratorValue((Json.ValueIteratorBase*) a);
+
+  internal static unsafe void DestroyOptionalDetail(boost.OptionalDetailTag* a)
+  {
+    Module1.DestroyStorage((boost.optional_detail.StorageBase*) a);
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualOh(std.OptionalHolder* a, std.OptionalHolder* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe std.OptionalLink* GetLzPlus16(std.OptionalIter* a) => (std.OptionalLink*) (*(long*) a + 16L);
+
+  internal static unsafe std.OptionalIter* CopyOjToOi(std.OptionalCopy* a, std.OptionalIter* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualOk(std.OptionalKey* a, std.OptionalKey* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe std.MapFrame* GetMfPlus16(std.OptionalLink2* a) => (std.MapFrame*) (*(long*) a + 16L);
+
+  internal static unsafe std.OptionalLink2* CopyOmToOl(std.OptionalCopy2* a, std.OptionalLink2* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualOo(std.OptionalEq* a, std.OptionalEq* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe std.SwapHandle* GetMePlus16(std.OptionalIter2* a) => (std.SwapHandle*) (*(long*) a + 16L);
+
+  internal static unsafe std.OptionalIter2* CopyOqToOp(std.OptionalCopy3* a, std.OptionalIter2* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  internal static unsafe std.NodeSlot* GetHgPlus32(std.ListCursor* a) => (std.NodeSlot*) (*(long*) a + 32L);
+
+  internal static unsafe std.ListCursor* CopyEiToBx(std.NodeFactory* a, std.ListCursor* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  internal static unsafe void FinalizeOt(std.OptionalFinal* a) => Module1.FreeOptionalFinal(a);
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualNa(std.NodeAny* a, std.NodeAny* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe std.MapFrame* ClearSgMf(std.MapFrame* a)
+  {
+    Module1.DestroySgBase((std.SgBase*) a);
+    return a;
+  }
+
+  internal static unsafe std.OptionalBase* GetOvPlus32(std.MapFrame* a) => (std.OptionalBase*) (*(long*) a + 32L);
+
+  internal static unsafe std.MapFrame* ResetMf(std.MapFrame* a)
+  {
+    *(long*) a = 0L;
+    return a;
+  }
+
+  internal static unsafe std.MapFrame* CopyOwToMf(std.OptionalCopy4* a, std.MapFrame* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualOy(std.OptionalCursor* a, std.OptionalCursor* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe std.OptionalCursor* AdvanceOy(std.OptionalCursor* a)
+  {
+    *(long*) a = *(long*) a + 32L;
+    return a;
+  }
+
+  internal static unsafe std.Element* DerefOy(std.OptionalCursor* a) => (std.Element*) *(long*) a;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualMa(std.MapAny* a, std.MapAny* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe boost.OptionalDetailLink* GetOcPlus16(std.OptionalLink* a) => (boost.OptionalDetailLink*) (*(long*) a + 16L);
+
+  internal static unsafe std.OptionalLink* ResetLz(std.OptionalLink* a)
+  {
+    *(long*) a = 0L;
+    return a;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualMo(std.MapOwner* a, std.MapOwner* _Right) => *(long*) a != *(long*) _Right;
+
+  internal static unsafe std.PairBase* ClearSsPb(std.PairBase* a)
+  {
+    Module1.DestroySsBase((std.SsBase*) a);
+    return a;
+  }
+
+  internal static unsafe std.PairCursor* GetPcPlus32(std.PairBase* a) => (std.PairCursor*) (*(long*) a + 32L);
+
+  internal static unsafe std.PairBase* ResetPb(std.PairBase* a)
+  {
+    *(long*) a = 0L;
+    return a;
+  }
+
+  internal static unsafe std.PairBase* CopyPdToPb(std.PairCopy* a, std.PairBase* b)
+  {
+    *(long*) b = *(long*) a;
+    return b;
+  }
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualMq(std.MapQueue* a, std.MapQueue* _Right) => *(long*) a != *(long*) _Right;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool LessMq(std.MapQueue* a, std.MapQueue* _Right) => *(long*) a == *(long*) _Right;
+
+  internal static unsafe std.SwapHandle* ClearSw(std.SwapHandle* a)
+  {
+    Module1.DestroySwBase((std.SwBase*) a);
+    return a;
+  }
+}
