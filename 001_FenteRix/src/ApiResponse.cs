@@ -1,0 +1,8 @@
+namespace FenteRix
+{
+  internal interface ApiResponse
+  {
+    string error { get; }
+    int code { get; }
+  }
+}
