@@ -38,6 +38,21 @@ namespace CytaVik
 
         internal object m_jsotMutex;
 
+        private unsafe void ReleaseResources()
+        {
+            // Frees the native tracker, graphics wrapper and metadata views and clears the fields,
+            // so a second Dispose frees nothing twice.
+            if (m_jsonObjectsTracker != null)
+                Module1.delete(m_jsonObjectsTracker, (ulong)sizeof(JsonObjectsTracker));
+            if (m_graphicsWrapper != null)
+                Module1.delete(m_graphicsWrapper, (ulong)sizeof(GraphicsWrapper));
+            if (m_metadataViews != null)
+                Module1.delete(m_metadataViews, (ulong)sizeof(MetadataView));
+            m_jsonObjectsTracker = null;
+            m_graphicsWrapper = null;
+            m_metadataViews = null;
+        }
+
         protected virtual void Dispose(bool disposing)
         {
             // ReleaseResources runs only when disposing is true.
