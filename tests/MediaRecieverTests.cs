@@ -148,7 +148,7 @@ namespace Tests
       using (var receiver = new Receiver())
       {
         receiver.Media.Play("http://127.0.0.1/not-a-stream");
-        SpinWait.SpinUntil(() => receiver.Events.Contains("deleted 0"), 5000);
+        SpinWait.SpinUntil(() => receiver.Events.Any(e => e.StartsWith("state Stopped")), 5000);
         Assert.Equal(new[] { "state Buffering", "deleted 0", "state Stopped -1 Cannot open http://127.0.0.1/not-a-stream" },
           receiver.Events.Where(e => !e.StartsWith("log")).ToArray());
         Assert.False(receiver.Media.IsPlaying);

@@ -77,7 +77,6 @@ namespace NordevanServer
       m_host = "127.0.0.1:" + httpPort;
       m_exportPort = exportPort;
       m_http.Prefixes.Add("http://" + m_host + "/");
-      m_http.AuthenticationSchemes = AuthenticationSchemes.Basic;
       m_export = new TcpListener(IPAddress.Loopback, exportPort);
     }
 
@@ -109,11 +108,15 @@ namespace NordevanServer
 
     void Answer(HttpListenerContext context)
     {
+      // Basic authentication is read here, and each connection closed after its answer: Mono's
+      // HttpListener loses requests in its own challenge and keep-alive handling.
       var response = context.Response;
+      response.KeepAlive = false;
       try
       {
-        var identity = context.User?.Identity as HttpListenerBasicIdentity;
-        User user = identity == null ? null : m_data.users.FirstOrDefault(u => u.name == identity.Name && u.password == identity.Password);
+        string authorization = context.Request.Headers["Authorization"] ?? "";
+        string credentials = authorization.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(authorization.Substring(6))) : ":";
+        User user = m_data.users.FirstOrDefault(u => u.name + ":" + u.password == credentials);
         if (user == null)
         {
           response.StatusCode = 401;
