@@ -320,9 +320,8 @@ namespace ModuleLoading
     internal ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException)
       : base(message, innerException)
     {
-      NestedException = nestedException;
+      Data["NestedException"] = nestedException;
     }
-    internal Exception NestedException { get; }
   }
   internal class ModuleUninitializer
   {
