@@ -153,6 +153,7 @@ internal unsafe sealed class MediaEngine
 
     var cache = new vn_player_cache_boundaries_t { start_ms = timeMs, end_ms = timeMs };
     using (var bitmap = new Gdi.Bitmap(Width, Height, Gdi.Imaging.PixelFormat.Format32bppRgb))
+    using (var font = new Gdi.Font(Gdi.FontFamily.GenericSansSerif, 20f))
     {
       int bytes = m_config.format == VN_PLAYER_PIXEL_FORMAT.RGB24 || m_config.format == VN_PLAYER_PIXEL_FORMAT.RGB24_BOTTOM_UP ? 3 : 4;
       var frame = new vn_player_frame_t { width = Width, height = Height, stride = Width * bytes };
@@ -174,7 +175,7 @@ internal unsafe sealed class MediaEngine
           }
         }
 
-        Draw(bitmap, caption, timeMs, pixels, bytes);
+        Draw(bitmap, font, caption, timeMs, pixels, bytes);
         cache.start_ms = Math.Min(cache.start_ms, timeMs);
         cache.end_ms = Math.Max(cache.end_ms, timeMs);
         frame.timestamp_ms = timeMs;
@@ -197,10 +198,9 @@ internal unsafe sealed class MediaEngine
   static long Milliseconds(DateTime utc) => (long) (utc - Epoch).TotalMilliseconds;
 
   /// <summary>Draws the picture for a time, then copies it into rows of the asked format.</summary>
-  void Draw(Gdi.Bitmap bitmap, string caption, long timeMs, byte[] pixels, int bytes)
+  void Draw(Gdi.Bitmap bitmap, Gdi.Font font, string caption, long timeMs, byte[] pixels, int bytes)
   {
     using (var graphics = Gdi.Graphics.FromImage(bitmap))
-    using (var font = new Gdi.Font(Gdi.FontFamily.GenericSansSerif, 20f))
     {
       graphics.Clear(Gdi.Color.FromArgb(32, 48, 80));
       int x = (int) (timeMs / FrameMilliseconds % (Width / 8)) * 8;

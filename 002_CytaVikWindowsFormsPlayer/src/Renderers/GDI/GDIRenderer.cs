@@ -15,6 +15,7 @@ namespace CytaVik.WindowsForms.Player.Renderers.GDI
   public sealed class GDIRenderer : Control, IVideoRenderer
   {
     private readonly object m_frameLock = new object();
+    private readonly Font m_captionFont = new Font(FontFamily.GenericSansSerif, 10f);
     private Bitmap m_frame;
     private ulong m_frameCount;
 
@@ -96,22 +97,22 @@ namespace CytaVik.WindowsForms.Player.Renderers.GDI
       this.GetOnScreenDisplayInfo?.Invoke(this, caption);
       if (caption.Position == OnScreenDisplayPosition.None || string.IsNullOrEmpty(caption.Text))
         return;
-      using (var font = new Font(FontFamily.GenericSansSerif, 10f))
-      {
-        SizeF size = e.Graphics.MeasureString(caption.Text, font);
-        bool right = caption.Position == OnScreenDisplayPosition.TopRight || caption.Position == OnScreenDisplayPosition.BottomRight;
-        bool bottom = caption.Position == OnScreenDisplayPosition.BottomLeft || caption.Position == OnScreenDisplayPosition.BottomRight;
-        var bounds = new RectangleF(right ? this.Width - size.Width - 4 : 4, bottom ? this.Height - size.Height - 4 : 4, size.Width, size.Height);
-        using (var shade = new SolidBrush(Color.FromArgb(128, Color.Black)))
-          e.Graphics.FillRectangle(shade, bounds);
-        e.Graphics.DrawString(caption.Text, font, Brushes.White, bounds.Location);
-      }
+      SizeF size = e.Graphics.MeasureString(caption.Text, m_captionFont);
+      bool right = caption.Position == OnScreenDisplayPosition.TopRight || caption.Position == OnScreenDisplayPosition.BottomRight;
+      bool bottom = caption.Position == OnScreenDisplayPosition.BottomLeft || caption.Position == OnScreenDisplayPosition.BottomRight;
+      var bounds = new RectangleF(right ? this.Width - size.Width - 4 : 4, bottom ? this.Height - size.Height - 4 : 4, size.Width, size.Height);
+      using (var shade = new SolidBrush(Color.FromArgb(128, Color.Black)))
+        e.Graphics.FillRectangle(shade, bounds);
+      e.Graphics.DrawString(caption.Text, m_captionFont, Brushes.White, bounds.Location);
     }
 
     protected override void Dispose(bool disposing)
     {
       if (disposing)
+      {
         this.Reset();
+        m_captionFont.Dispose();
+      }
       base.Dispose(disposing);
     }
   }
