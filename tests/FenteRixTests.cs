@@ -126,7 +126,7 @@ namespace Tests
       var session = m_server.Open();
       var log = EventLog.NewEventLog(session);
       var from = new DateTime(2026, 11, 5, 10, 0, 0);
-      foreach (var (objectId, offset, message) in new[] { (101, 0, "Gate opened"), (102, 60, "Truck arrived"), (101, 7200, "Gate closed") })
+      foreach (var (objectId, offset, message) in new[] { (101, 0, "Motion <1> & door"), (102, 60, "Truck arrived"), (101, 7200, "Gate closed") })
       {
         Event e = Event.NewEvent(session);
         e.ObjectId = objectId;
@@ -137,11 +137,11 @@ namespace Tests
       }
 
       var found = log.QueryLog(EventLogAggregate.Events, from.AddMinutes(-5), from.AddMinutes(5), 101);
-      Assert.Equal("Gate opened", Assert.Single(found).Message);
+      Assert.Equal("Motion <1> & door", Assert.Single(found).Message);
       Assert.Equal(from, found[0].UtcStartTime);
       Assert.Equal("Front Gate", found[0].NordevanCamera.Name);
 
-      Assert.Equal(new[] { "Gate closed", "Truck arrived" }, log.QueryLogLive(2).Select(e => e.Message).ToArray());
+      Assert.Equal(new[] { "Gate closed", "Truck arrived", "Motion <1> & door" }, log.QueryLogLive(3).Select(e => e.Message).ToArray());
     }
 
     [Fact]

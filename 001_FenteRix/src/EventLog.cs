@@ -112,7 +112,7 @@ namespace FenteRix
       var client = m_session.GetConfiguredWebClient();
 
       client.QueryString.Add("modify", "create");
-      client.QueryString.Add("message", NordevanEvent.Message);
+      client.QueryString.Add("message", HttpUtility.UrlEncode(NordevanEvent.Message));
       client.QueryString.Add("utc_event", "NOW");
       client.QueryString.Add("utc_from", NordevanEvent.UtcStartTime.ToString(m_timeFormat));
       client.QueryString.Add("utc_to", NordevanEvent.UtcEndTime.ToString(m_timeFormat));
