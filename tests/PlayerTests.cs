@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -22,6 +23,13 @@ namespace Tests
 
     public PlayerHost()
     {
+      // Xvfb can refuse the first connection just after it reports ready, and Windows Forms cannot
+      // retry once its X11 driver has failed: a probe connection, kept open, waits for the display.
+      for (int tries = 0; XOpenDisplay(IntPtr.Zero) == IntPtr.Zero; tries++)
+      {
+        Assert.True(tries < 50, "no X display");
+        Thread.Sleep(200);
+      }
       var shown = new ManualResetEventSlim();
       m_thread = new Thread(() =>
       {
@@ -33,6 +41,9 @@ namespace Tests
       m_thread.Start();
       Assert.True(shown.Wait(20000), "the form did not show");
     }
+
+    [DllImport("libX11")]
+    private static extern IntPtr XOpenDisplay(IntPtr name);
 
     public T Ui<T>(Func<T> action) => (T) m_form.Invoke(action);
 
@@ -98,7 +109,7 @@ namespace Tests
         Assert.NotEqual(Color.Black.ToArgb(), screen.GetPixel(355, 10).ToArgb());
 
       player.Stop();
-      WaitFor(() => player.CurrentState == StreamState.Stopped, "Stop");
+      WaitFor(() => m_events.Contains("state Playing>Stopped"), "Stop");
       Assert.False(player.IsPlaying);
       Assert.Equal(new[] { "state Stopped>Buffering", "stream 1", "state Buffering>Playing", "size 640x360", "state Playing>Stopped" },
         m_events.Where(e => !e.StartsWith("log")).ToArray());
@@ -206,9 +217,9 @@ namespace Tests
       player.Play(ArchiveUrl);
       WaitFor(() => player.IsPlaying, "playing");
       Assert.True(player.StartRecording(file));
-      WaitFor(() => player.RecordingStatus == RecordingStatus.Recording, "recording");
+      WaitFor(() => m_events.Contains("recording Recording"), "recording");
       player.Stop();
-      WaitFor(() => player.CurrentState == StreamState.Stopped, "Stop");
+      WaitFor(() => m_events.Contains("state Playing>Stopped"), "Stop");
       Assert.Equal(new[] { "recording Starting", "recording Recording", "recording Stopped", "state Playing>Stopped" },
         m_events.Where(e => e.StartsWith("recording") || e.StartsWith("state Playing")).ToArray());
       string text = Encoding.UTF8.GetString(File.ReadAllBytes(file));
