@@ -49,6 +49,17 @@ namespace Tests
 
     public void Ui(Action action) => m_form.Invoke(action);
 
+    /// <summary>Runs a call on the UI thread and cancels each modal dialog that it opens.</summary>
+    public T CancellingDialogs<T>(Func<T> action) => Ui(() =>
+    {
+      using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
+      {
+        timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList().ForEach(f => f.Close());
+        timer.Start();
+        return action();
+      }
+    });
+
     public NordevanVideoPlayer NewPlayer() => Ui(() =>
     {
       foreach (Control old in m_form.Controls.Cast<Control>().ToArray())
@@ -193,6 +204,7 @@ namespace Tests
       string jpg = Path.ChangeExtension(png, ".jpg");
       m_host.Ui(() => player.SaveSnapshot(png));
       Assert.False(File.Exists(png));
+      Assert.False(m_host.CancellingDialogs(() => player.SaveSnapshotUIPause()));
 
       player.Play(ArchiveUrl);
       WaitFor(() => player.CurrentTime > Start, "frames");
@@ -223,8 +235,43 @@ namespace Tests
       Assert.Equal(new[] { "recording Starting", "recording Recording", "recording Stopped", "state Playing>Stopped" },
         m_events.Where(e => e.StartsWith("recording") || e.StartsWith("state Playing")).ToArray());
       string text = Encoding.UTF8.GetString(File.ReadAllBytes(file));
-      File.Delete(file);
       Assert.StartsWith("Name=Front Gate\n\n", text);
+
+      // A Stop while the recording is starting ends it once it runs. The engine, paused, records
+      // nothing until Resume.
+      player.Play(ArchiveUrl);
+      WaitFor(() => player.IsPlaying, "playing again");
+      player.Pause();
+      WaitFor(() => player.IsPaused, "Pause");
+      Thread.Sleep(300);
+      Assert.True(player.StartRecording(file));
+      m_host.Ui(() => player.Stop());
+      player.Resume(PlaybackDirection.Forward);
+      WaitFor(() => m_events.Count(e => e == "recording Stopped") == 2, "the second recording to end");
+      WaitFor(() => player.CurrentState == StreamState.Stopped, "the deferred Stop");
+
+      // Play during a recording drops it with the old receiver, so a later Stop is not deferred.
+      player.Play(ArchiveUrl);
+      WaitFor(() => player.IsPlaying, "playing a third time");
+      Assert.True(player.StartRecording(file));
+      WaitFor(() => m_events.Count(e => e == "recording Recording") == 3, "the third recording");
+      player.Play(ArchiveUrl);
+      player.Stop();
+      WaitFor(() => player.CurrentState == StreamState.Stopped, "Stop after Play");
+      Assert.Equal(RecordingStatus.None, player.RecordingStatus);
+
+      // Disposing the control while a recording starts drops the receiver as well, so the paused
+      // stream no longer reads as paused.
+      player.Play(ArchiveUrl);
+      WaitFor(() => player.IsPlaying, "playing a fourth time");
+      player.Pause();
+      WaitFor(() => player.IsPaused, "the second Pause");
+      Thread.Sleep(300);
+      string last = Path.GetTempFileName();
+      m_host.Ui(() => { player.StartRecording(last); player.Dispose(); });
+      Assert.False(player.IsPaused);
+      File.Delete(file);
+      File.Delete(last);
     }
 
     [Fact]

@@ -365,9 +365,10 @@ namespace CytaVik.WindowsForms.Player
     }
 
     /// <summary>
-    /// Unhooks every handler, including a pending StopOnEndRecording, and clears the field before
-    /// handing the old receiver to the thread pool for disposal. The caller is therefore not
-    /// blocked, and later calls already see no receiver. Exceptions from Dispose are swallowed.
+    /// Unhooks every handler, including a pending StopOnEndRecording, and clears the field and the
+    /// recording status, whose recording ends with the receiver, before handing the old receiver to
+    /// the thread pool for disposal. The caller is therefore not blocked, and later calls already
+    /// see no receiver. Exceptions from Dispose are swallowed.
     /// </summary>
     private void UninitializeReciever()
     {
@@ -384,6 +385,7 @@ namespace CytaVik.WindowsForms.Player
         this.m_mediaReciever.OnRecordingStatusChange -= new EventHandler<RecordingStatusEventArgs>(this.StopOnEndRecording);
         MediaReciever mediaReciever = this.m_mediaReciever;
         this.m_mediaReciever = (MediaReciever) null;
+        this.RecordingStatus = RecordingStatus.None;
         ThreadPool.QueueUserWorkItem((WaitCallback) (c =>
         {
           try
@@ -399,13 +401,14 @@ namespace CytaVik.WindowsForms.Player
 
     /// <summary>
     /// Stops playback and frees the watchdog and renderer when the control is disposed; during a
-    /// recording, Stop only ends the recording first.
+    /// recording, Stop only ends the recording first, so the receiver is then dropped as well.
     /// </summary>
     private void DisposedCallback(object sender, EventArgs e)
     {
       lock (this.m_criticalSection)
       {
         this.Stop();
+        this.UninitializeReciever();
         this.m_watchDogTimer.Stop();
         this.m_watchDogTimer.Dispose();
         if (this.m_videoRenderer == null)
@@ -611,7 +614,7 @@ namespace CytaVik.WindowsForms.Player
         {
           // While a recording is starting or running, teardown is deferred: StopOnEndRecording
           // calls Stop again once the status leaves those states, and EndRecording is requested
-          // only when recording has actually begun.
+          // only when recording has actually begun, here or by StopOnEndRecording.
           if (this.m_mediaReciever != null && (this.RecordingStatus == RecordingStatus.Starting || this.RecordingStatus == RecordingStatus.Recording))
           {
             this.m_mediaReciever.OnRecordingStatusChange += new EventHandler<RecordingStatusEventArgs>(this.StopOnEndRecording);
@@ -633,11 +636,14 @@ namespace CytaVik.WindowsForms.Player
     }
 
     /// <summary>
-    /// Ignores interim statuses; on a final one it unhooks itself and calls Stop, which takes the
+    /// Requests EndRecording once a recording that Stop found starting has begun, and otherwise
+    /// ignores interim statuses; on a final one it unhooks itself and calls Stop, which takes the
     /// teardown path once RecordingStatus no longer reads Starting or Recording.
     /// </summary>
     private void StopOnEndRecording(object sender, RecordingStatusEventArgs e)
     {
+      if (e.Status == RecordingStatus.Recording)
+        this.EndRecording();
       if (e.Status == RecordingStatus.Starting || e.Status == RecordingStatus.Recording)
         return;
       if (this.m_mediaReciever != null)
@@ -786,7 +792,8 @@ namespace CytaVik.WindowsForms.Player
           System.Drawing.Bitmap snapshot = this.m_videoRenderer.GetSnapshot();
           if (snapshot == null)
             return;
-          NordevanVideoPlayer.SaveImage(fileName, snapshot);
+          using (snapshot)
+            NordevanVideoPlayer.SaveImage(fileName, snapshot);
         }
       }
     }
@@ -794,8 +801,8 @@ namespace CytaVik.WindowsForms.Player
     /// <summary>
     /// Pauses, asks for a file, saves, then resumes forward. Any exception from the dialog or save
     /// is swallowed and reported as false. URLs without a start query parameter are first sent to
-    /// local now plus ten seconds. Called off-thread, it returns false and the posted call's result
-    /// is lost.
+    /// local now plus ten seconds; before any Play there is no URL and nothing to seek. Called
+    /// off-thread, it returns false and the posted call's result is lost.
     /// </summary>
     public bool SaveSnapshotUIPause()
     {
@@ -819,7 +826,7 @@ namespace CytaVik.WindowsForms.Player
       {
         path = (string) null;
       }
-      if (!this.m_currentUrl.Contains("&start=") && !this.m_currentUrl.Contains("?start="))
+      if (this.m_currentUrl != null && !this.m_currentUrl.Contains("&start=") && !this.m_currentUrl.Contains("?start="))
         this.GotoTime(DateTime.Now.AddSeconds(10.0));
       this.Resume(PlaybackDirection.Forward);
       return path != null;
@@ -845,13 +852,17 @@ namespace CytaVik.WindowsForms.Player
           if (snapshot != null)
           {
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap((Image) snapshot);
+            snapshot.Dispose();
             if (bitmap == null)
               return false;
-            string saveFileName = NordevanVideoPlayer.GetSaveFileName();
-            if (saveFileName == null)
-              return false;
-            NordevanVideoPlayer.SaveImage(saveFileName, bitmap);
-            return true;
+            using (bitmap)
+            {
+              string saveFileName = NordevanVideoPlayer.GetSaveFileName();
+              if (saveFileName == null)
+                return false;
+              NordevanVideoPlayer.SaveImage(saveFileName, bitmap);
+              return true;
+            }
           }
         }
       }
@@ -902,8 +913,8 @@ namespace CytaVik.WindowsForms.Player
     public string OnScreenDisplayFormat { get; set; }
 
     /// <summary>
-    /// Attaches the caption handler on the renderer when a position is set, and detaches it when
-    /// set to None.
+    /// Detaches the caption handler from the renderer and attaches it again, once, when a position
+    /// other than None is set.
     /// </summary>
     public OnScreenDisplayPosition OnScreenDisplayPosition
     {
@@ -915,10 +926,9 @@ namespace CytaVik.WindowsForms.Player
         this.m_onScreenDisplayPosition = value;
         if (this.m_videoRenderer == null)
           return;
+        this.m_videoRenderer.GetOnScreenDisplayInfo -= new EventHandler<OnScreenDisplayEventArgs>(this.VideoRenderer_GetOnScreenDisplayInfo);
         if (this.m_onScreenDisplayPosition != OnScreenDisplayPosition.None)
           this.m_videoRenderer.GetOnScreenDisplayInfo += new EventHandler<OnScreenDisplayEventArgs>(this.VideoRenderer_GetOnScreenDisplayInfo);
-        else
-          this.m_videoRenderer.GetOnScreenDisplayInfo -= new EventHandler<OnScreenDisplayEventArgs>(this.VideoRenderer_GetOnScreenDisplayInfo);
       }
     }
 
@@ -953,7 +963,8 @@ namespace CytaVik.WindowsForms.Player
     }
 
     /// <summary>
-    /// Changed only by the receiver's recording-status callback.
+    /// Changed by the receiver's recording-status callback, and back to None when the receiver is
+    /// dropped.
     /// </summary>
     public RecordingStatus RecordingStatus { get; private set; }
 
