@@ -22,7 +22,7 @@ namespace FenteRix
     public string GetArchiveUrl(String objectId, DateTime StartTime, DateTime EndTime, bool skipGaps = false)
     {
       XmlDocument AuthResult;
-      WebClient client = m_session.GetConfiguredWebClient();
+      using WebClient client = m_session.GetConfiguredWebClient();
       string timeFormat = "yyyy-MM-dd_HH-mm-ss";
 
       client.QueryString.Add("return", "mediastreamauth");
@@ -45,7 +45,7 @@ namespace FenteRix
     public string GetDownloadClipUrl(String objectId, DateTime StartTime, DateTime EndTime)
     {
       XmlDocument AuthResult;
-      WebClient client = m_session.GetConfiguredWebClient();
+      using WebClient client = m_session.GetConfiguredWebClient();
 
       client.QueryString.Add("return", "mediastreamauth");
       client.QueryString.Add("streamtype", "archive");
@@ -74,7 +74,7 @@ namespace FenteRix
     public string GetLiveUrl(String objectId, bool analytics = false)
     {
       XmlDocument AuthResult;
-      WebClient client = m_session.GetConfiguredWebClient();
+      using WebClient client = m_session.GetConfiguredWebClient();
 
       client.QueryString.Add("return", "mediastreamauth");
       client.QueryString.Add("streamtype", "live");
@@ -98,7 +98,7 @@ namespace FenteRix
     public string GetSnapshotUrl(NordevanObject Device)
     {
       XmlDocument AuthResult;
-      WebClient client = m_session.GetConfiguredWebClient();
+      using WebClient client = m_session.GetConfiguredWebClient();
 
       client.QueryString.Add("return", "mediastreamauth");
       client.QueryString.Add("streamtype", "snapshot");

@@ -63,7 +63,7 @@ namespace FenteRix
       string url = ThumbnailUrl;
 
       // Create the web-request and get response..
-      WebClient client = m_session.GetConfiguredWebClient();
+      using WebClient client = m_session.GetConfiguredWebClient();
       byte[] result = client.DownloadData(url);
 
       return result;
@@ -123,7 +123,7 @@ namespace FenteRix
         try
         {
           // Create the web-request and get response..
-          WebClient client = m_session.GetConfiguredWebClient();
+          using WebClient client = m_session.GetConfiguredWebClient();
           byte[] result = client.DownloadData(url);
 
           return new MemoryStream(result);

@@ -35,7 +35,7 @@ namespace FenteRix
     private CredentialCommand(NordevanSession Session)
       : base(Session)
     {
-      var client = m_session.GetConfiguredWebClient();
+      using var client = m_session.GetConfiguredWebClient();
       var result = client.DownloadString(BaseUrl + Resources.ObjectListUrl);
       var response = JsonSerializer.Deserialize<ObjectListResponse>(result);
       NordevanObject.CheckResponse(response);

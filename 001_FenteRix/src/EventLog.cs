@@ -109,7 +109,7 @@ namespace FenteRix
 
     public void AddEvent(Event NordevanEvent)
     {
-      var client = m_session.GetConfiguredWebClient();
+      using var client = m_session.GetConfiguredWebClient();
 
       client.QueryString.Add("modify", "create");
       client.QueryString.Add("message", HttpUtility.UrlEncode(NordevanEvent.Message));
@@ -124,7 +124,7 @@ namespace FenteRix
     
     public List<Event> QueryLog(EventLogAggregate Aggregate, DateTime UtcStartTime, DateTime UtcEndTime, Int32 ObjectId)
     {
-      var client = m_session.GetConfiguredWebClient();
+      using var client = m_session.GetConfiguredWebClient();
 
 
       client.QueryString.Add("return", Aggregate.ToString().ToLower());
@@ -140,7 +140,7 @@ namespace FenteRix
 
     public List<Event> QueryLogLive(Int32 PageSize)
     {
-      var client = m_session.GetConfiguredWebClient();
+      using var client = m_session.GetConfiguredWebClient();
 
 
       client.QueryString.Add("return", "events");

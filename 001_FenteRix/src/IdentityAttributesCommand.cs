@@ -7,7 +7,7 @@ namespace FenteRix
     private IdentityAttributesCommand(NordevanSession session)
       : base(session)
     {
-      var url = m_session.GetConfiguredWebClient();
+      using var url = m_session.GetConfiguredWebClient();
       var result = url.DownloadString(BaseUrl + Resources.GetIdentityAttributesUrl);
       var response = JsonSerializer.Deserialize<IdentityAttributesResponse>(result);
       NordevanObject.CheckResponse(response);

@@ -36,7 +36,8 @@ namespace FenteRix
     {
       try
       {
-        GetConfiguredWebClient().DownloadString(m_serverAddress + Resources.GetIdentityAttributesUrl);
+        using (WebClient client = GetConfiguredWebClient())
+          client.DownloadString(m_serverAddress + Resources.GetIdentityAttributesUrl);
       }
       catch (WebException ex) when ((ex.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Unauthorized)
       {

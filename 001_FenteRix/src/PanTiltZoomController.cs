@@ -104,7 +104,7 @@ namespace FenteRix
 
     private void ExecuteCommand(string data)
     {
-      WebClient client = m_nordevanCamera.Session.GetConfiguredWebClient();
+      using WebClient client = m_nordevanCamera.Session.GetConfiguredWebClient();
       string url = BaseUrl + HttpUtility.UrlEncode(data);
       client.DownloadData(url);
     }
