@@ -82,7 +82,7 @@ namespace CytaVik.WindowsForms.Player
       this.m_watchDogTimer.Tick += new EventHandler(this.WatchDogTimer_Tick);
       this.FrameTimeout = TimeSpan.FromSeconds(30.0);
       this.BufferLength = 1000;
-      this.TimeFormat = "hh:mm:ss.fff";
+      this.TimeFormat = m_defaultTimeFormat;
       this.OnScreenDisplayFormat = "{Name}{Title}{Time}";
       this.m_timeZoneInfo = TimeZoneInfo.Local;
       this.RecordingStatus = RecordingStatus.None;
@@ -133,15 +133,15 @@ namespace CytaVik.WindowsForms.Player
       {
         this.m_videoRenderer.GetOnScreenDisplayInfo -= new EventHandler<OnScreenDisplayEventArgs>(this.VideoRenderer_GetOnScreenDisplayInfo);
         this.m_videoRenderer.Dispose();
-        this.Controls.Remove((Control) (this.m_videoRenderer as Control));
+        this.Controls.Remove(this.m_videoRenderer as Control);
       }
-      this.m_videoRenderer = (IVideoRenderer) new GDIRenderer();
+      this.m_videoRenderer = new GDIRenderer();
       this.m_videoRenderer.Width = this.Width;
       this.m_videoRenderer.Height = this.Height;
       this.m_videoRenderer.DropFrameInterval = this.DropFrameInterval;
       if (this.m_onScreenDisplayPosition != OnScreenDisplayPosition.None)
         this.m_videoRenderer.GetOnScreenDisplayInfo += new EventHandler<OnScreenDisplayEventArgs>(this.VideoRenderer_GetOnScreenDisplayInfo);
-      this.Controls.Add((Control) (this.m_videoRenderer as Control));
+      this.Controls.Add(this.m_videoRenderer as Control);
     }
 
     /// <summary>
@@ -159,7 +159,7 @@ namespace CytaVik.WindowsForms.Player
       foreach (Match match in matchCollection)
       {
         string key = match.Groups[1].Value;
-        string value = (string) null;
+        string value = null;
         // Time is always kept; any other key that is missing or empty is removed, so it leaves no
         // stray separator.
         if (key != "Time" && (!this.m_cameraData.TryGetValue(key, out value) || string.IsNullOrEmpty(value)))
@@ -183,7 +183,7 @@ namespace CytaVik.WindowsForms.Player
       // The stored time is read as UTC and shown in the zone chosen through the TimeZone property.
       DateTime time = TimeZoneInfo.ConvertTimeFromUtc(this.CurrentTime, this.m_timeZoneInfo);
       // A blank TimeFormat falls back to the default pattern, which uses a 12-hour clock.
-      string timeText = string.IsNullOrWhiteSpace(this.TimeFormat) ? time.ToString("hh:mm:ss.fff") : time.ToString(this.TimeFormat);
+      string timeText = string.IsNullOrWhiteSpace(this.TimeFormat) ? time.ToString(m_defaultTimeFormat) : time.ToString(this.TimeFormat);
       foreach (Match match in matchCollection)
       {
         string key = match.Groups[1].Value;
@@ -193,7 +193,7 @@ namespace CytaVik.WindowsForms.Player
         }
         else
         {
-          string value = (string) null;
+          string value = null;
           this.m_cameraData.TryGetValue(key, out value);
           // Missing keys come back null from TryGetValue and become empty text.
           stringBuilder.Replace(match.Value, value ?? "");
@@ -247,7 +247,7 @@ namespace CytaVik.WindowsForms.Player
           return;
         DateTime dateTime = this.m_currentTime;
         this.m_currentTime = value;
-        this.CurrentTimeChanged?.Invoke((object) this, new ValueChangedEventArgs<DateTime>(dateTime, this.m_currentTime));
+        this.CurrentTimeChanged?.Invoke(this, new ValueChangedEventArgs<DateTime>(dateTime, this.m_currentTime));
       }
     }
 
@@ -302,7 +302,7 @@ namespace CytaVik.WindowsForms.Player
         Size size = this.m_videoSize;
         this.m_videoSize = value;
         this.SetVideoRendererBounds();
-        this.VideoSizeChanged?.Invoke((object) this, new ValueChangedEventArgs<Size>(size, this.m_videoSize));
+        this.VideoSizeChanged?.Invoke(this, new ValueChangedEventArgs<Size>(size, this.m_videoSize));
       }
     }
 
@@ -384,9 +384,9 @@ namespace CytaVik.WindowsForms.Player
         this.m_mediaReciever.OnRecordingStatusChange -= new EventHandler<RecordingStatusEventArgs>(this.OnRecordingStatusChangedCallback);
         this.m_mediaReciever.OnRecordingStatusChange -= new EventHandler<RecordingStatusEventArgs>(this.StopOnEndRecording);
         MediaReciever mediaReciever = this.m_mediaReciever;
-        this.m_mediaReciever = (MediaReciever) null;
+        this.m_mediaReciever = null;
         this.RecordingStatus = RecordingStatus.None;
-        ThreadPool.QueueUserWorkItem((WaitCallback) (c =>
+        ThreadPool.QueueUserWorkItem(c =>
         {
           try
           {
@@ -395,7 +395,7 @@ namespace CytaVik.WindowsForms.Player
           catch
           {
           }
-        }));
+        });
       }
     }
 
@@ -415,7 +415,7 @@ namespace CytaVik.WindowsForms.Player
           return;
         this.m_videoRenderer.GetOnScreenDisplayInfo -= new EventHandler<OnScreenDisplayEventArgs>(this.VideoRenderer_GetOnScreenDisplayInfo);
         this.m_videoRenderer.Dispose();
-        this.m_videoRenderer = (IVideoRenderer) null;
+        this.m_videoRenderer = null;
       }
     }
 
@@ -427,7 +427,7 @@ namespace CytaVik.WindowsForms.Player
     /// </summary>
     private Rectangle GetRenderedVideoArea()
     {
-      double controlAspectRatio = (float) this.Width / (float) this.Height;
+      double controlAspectRatio = (float) this.Width / this.Height;
       Size size = this.m_videoSize;
       // Before any frame arrives the video size is empty, so the full control area is used.
       if (size.IsEmpty)
@@ -435,31 +435,31 @@ namespace CytaVik.WindowsForms.Player
         size.Width = this.Width;
         size.Height = this.Height;
       }
-      double videoAspectRatio = (double) size.Width / (double) size.Height;
-      double width = (double) this.Width;
-      double height = (double) this.Height;
+      double videoAspectRatio = (double) size.Width / size.Height;
+      double width = this.Width;
+      double height = this.Height;
       int x = 0;
       int y = 0;
       if (this.MaintainAspectRatio)
       {
         if (videoAspectRatio <= controlAspectRatio)
         {
-          width = (double) (int) Math.Round((double) this.Height * videoAspectRatio);
+          width = (int) Math.Round(this.Height * videoAspectRatio);
           // A result within one pixel of the full width snaps to it, so rounding leaves no
           // one-pixel strip.
-          if ((double) width >= (double) this.Width - 1.0)
-            width = (double) this.Width;
-          height = (double) this.Height;
-          x = (int) ((double) this.Width - width) / 2;
+          if (width >= this.Width - 1.0)
+            width = this.Width;
+          height = this.Height;
+          x = (int) (this.Width - width) / 2;
         }
         else
         {
-          height = (double) (int) Math.Round((double) this.Width / videoAspectRatio);
+          height = (int) Math.Round(this.Width / videoAspectRatio);
           // Same snapping as for the width, applied to the height.
-          if (height >= (double) this.Height - 1.0)
-            height = (double) this.Height;
-          width = (double) this.Width;
-          y = (int) ((double) this.Height - height) / 2;
+          if (height >= this.Height - 1.0)
+            height = this.Height;
+          width = this.Width;
+          y = (int) (this.Height - height) / 2;
         }
       }
       return new Rectangle(x, y, (int) width, (int) height);
@@ -480,10 +480,10 @@ namespace CytaVik.WindowsForms.Player
         return;
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.SetVideoRendererBounds();
-        })));
+        }));
       }
       else
       {
@@ -534,17 +534,17 @@ namespace CytaVik.WindowsForms.Player
     private void OnMessageLogCallback(object sender, MessageLogEventArgs e)
     {
       // The message is re-wrapped so that subscribers see this control as the sender.
-      this.MessageLog?.Invoke((object) this, new MessageLogEventArgs(e.Message));
+      this.MessageLog?.Invoke(this, new MessageLogEventArgs(e.Message));
     }
 
     private void OnStreamAddedCallback(object sender, StreamEventArgs e)
     {
-      this.StreamAdded?.Invoke((object) this, e);
+      this.StreamAdded?.Invoke(this, e);
     }
 
     private void OnStreamDeletedCallback(object sender, StreamEventArgs e)
     {
-      this.StreamRemoved?.Invoke((object) this, e);
+      this.StreamRemoved?.Invoke(this, e);
     }
 
     /// <summary>
@@ -553,7 +553,7 @@ namespace CytaVik.WindowsForms.Player
     private void OnRecordingStatusChangedCallback(object sender, RecordingStatusEventArgs e)
     {
       this.RecordingStatus = e.Status;
-      this.RecordingStatusChanged?.Invoke((object) this, e);
+      this.RecordingStatusChanged?.Invoke(this, e);
     }
 
     /// <summary>
@@ -566,7 +566,7 @@ namespace CytaVik.WindowsForms.Player
         return;
       StreamState currentState = this.m_currentState;
       this.m_currentState = value;
-      this.CurrentStateChanged?.Invoke((object) this, new StreamStateChangedEventArgs(currentState, this.m_currentState, errorCode, errorMessage));
+      this.CurrentStateChanged?.Invoke(this, new StreamStateChangedEventArgs(currentState, this.m_currentState, errorCode, errorMessage));
     }
 
     /// <summary>
@@ -578,10 +578,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.Play(url);
-        })));
+        }));
       }
       else
       {
@@ -603,10 +603,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.Stop();
-        })));
+        }));
       }
       else
       {
@@ -659,10 +659,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.Resume(direction);
-        })));
+        }));
       }
       else
       {
@@ -684,10 +684,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.GotoTime(time);
-        })));
+        }));
       }
       else
       {
@@ -708,10 +708,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.Pause();
-        })));
+        }));
       }
       else
       {
@@ -732,15 +732,12 @@ namespace CytaVik.WindowsForms.Player
     /// </summary>
     private static void SaveImage(string fileName, System.Drawing.Bitmap sn)
     {
-      ImageCodecInfo encoder = (ImageCodecInfo) null;
+      ImageCodecInfo encoder = null;
       ImageCodecInfo[] imageEncoders = ImageCodecInfo.GetImageEncoders();
       bool found = false;
       foreach (ImageCodecInfo imageCodecInfo in imageEncoders)
       {
-        foreach (string extension in imageCodecInfo.FilenameExtension.Split(new char[1]
-        {
-          ';'
-        }))
+        foreach (string extension in imageCodecInfo.FilenameExtension.Split(';'))
         {
           if (extension.Trim().Substring(1) == Path.GetExtension(fileName).ToUpper())
           {
@@ -767,7 +764,7 @@ namespace CytaVik.WindowsForms.Player
       using (SaveFileDialog saveFileDialog = new SaveFileDialog())
       {
         saveFileDialog.Filter = "JPEG image|*.jpeg; *.jpg; *.jpe; *.jfif|PNG image|*.png|MS Bitmap image|*.bmp|TIFF image|*.tiff; *.tif";
-        return saveFileDialog.ShowDialog() == DialogResult.OK ? saveFileDialog.FileName : (string) null;
+        return saveFileDialog.ShowDialog() == DialogResult.OK ? saveFileDialog.FileName : null;
       }
     }
 
@@ -778,10 +775,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.SaveSnapshot(fileName);
-        })));
+        }));
       }
       else
       {
@@ -808,10 +805,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.SaveSnapshotUIPause();
-        })));
+        }));
         return false;
       }
       this.Pause();
@@ -824,7 +821,7 @@ namespace CytaVik.WindowsForms.Player
       }
       catch
       {
-        path = (string) null;
+        path = null;
       }
       if (this.m_currentUrl != null && !this.m_currentUrl.Contains("&start=") && !this.m_currentUrl.Contains("?start="))
         this.GotoTime(DateTime.Now.AddSeconds(10.0));
@@ -836,10 +833,10 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.InvokeRequired)
       {
-        this.BeginInvoke((Delegate) new ThreadStart((() =>
+        this.BeginInvoke(new ThreadStart(() =>
         {
           this.SaveSnapshotUI();
-        })));
+        }));
         return false;
       }
       lock (this.m_criticalSection)
@@ -851,7 +848,7 @@ namespace CytaVik.WindowsForms.Player
           System.Drawing.Bitmap snapshot = this.m_videoRenderer.GetSnapshot();
           if (snapshot != null)
           {
-            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap((Image) snapshot);
+            System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(snapshot);
             snapshot.Dispose();
             if (bitmap == null)
               return false;
