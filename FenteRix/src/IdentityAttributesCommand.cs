@@ -7,8 +7,8 @@ namespace FenteRix
     private IdentityAttributesCommand(NordevanSession session)
       : base(session)
     {
-      using var url = m_session.GetConfiguredWebClient();
-      var result = url.DownloadString(BaseUrl + Resources.GetIdentityAttributesUrl);
+      using var client = m_session.GetConfiguredWebClient();
+      var result = client.DownloadString(BaseUrl + Resources.GetIdentityAttributesUrl);
       var response = JsonSerializer.Deserialize<IdentityAttributesResponse>(result);
       NordevanObject.CheckResponse(response);
       Attributes = response.list ?? new IdentityAttributes();

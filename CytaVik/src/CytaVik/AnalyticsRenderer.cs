@@ -36,7 +36,7 @@ namespace CytaVik
             m_zoomFactor = zoomFactor;
         }
 
-        internal object m_jsotMutex;
+        internal object m_jsonObjectsTrackerMutex;
 
         private unsafe void ReleaseResources()
         {
