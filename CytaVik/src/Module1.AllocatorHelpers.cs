@@ -19,18 +19,18 @@ internal partial class Module1
 		return (rj*)self;
 	}
 
-	internal unsafe static void SwapRgPointers2(rg** _Left, rg** _Right)
+	internal unsafe static void SwapRgPointers(rg** _Left, rg** _Right)
 	{
 		rg* left = *_Left;
 		*(long*)_Left = *(long*)_Right;
 		*(long*)_Right = (long)((ulong)left);
 	}
 
-	internal unsafe static void NoOpGdPair(NodeIterator* _Left, NodeIterator* _Right)
+	internal unsafe static void NoOpNodeIteratorPair(NodeIterator* _Left, NodeIterator* _Right)
 	{
 	}
 
-	internal unsafe static void SwapSjPointers2(sj** _Left, sj** _Right)
+	internal unsafe static void SwapSjPointers(sj** _Left, sj** _Right)
 	{
 		sj* left = *_Left;
 		*(long*)_Left = *(long*)_Right;
@@ -102,7 +102,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static rr* CopyLzIteratorToRr(rr* self, OptionalLink* _It)
+	internal unsafe static rr* CopyOptionalLinkIteratorToRr(rr* self, OptionalLink* _It)
 	{
 		*(long*)self = *(long*)_It;
 		return self;
@@ -112,22 +112,22 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static OptionalLink* IdentityLz(OptionalLink* _Arg)
+	internal unsafe static OptionalLink* IdentityOptionalLink(OptionalLink* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static MapFrame* IdentityMf(MapFrame* _Arg)
+	internal unsafe static MapFrame* IdentityMapFrame(MapFrame* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static SwapHandle* IdentityMe(SwapHandle* _Arg)
+	internal unsafe static SwapHandle* IdentitySwapHandle(SwapHandle* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static boost.OptionalDetailLink* IdentityOc(boost.OptionalDetailLink* _Arg)
+	internal unsafe static boost.OptionalDetailLink* IdentityOptionalDetailLink(boost.OptionalDetailLink* _Arg)
 	{
 		return _Arg;
 	}
@@ -184,7 +184,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static void NoOpGiPair(ByteBuffer* _Left, ByteBuffer* _Right, TagArg tag)
+	internal unsafe static void NoOpByteBufferPair(ByteBuffer* _Left, ByteBuffer* _Right, TagArg tag)
 	{
 	}
 
@@ -257,7 +257,7 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static void ClearOvCount(uz* allocator, OptionalBase* _Ptr)
+	internal unsafe static void ClearOptionalBaseCount(uz* allocator, OptionalBase* _Ptr)
 	{
 		hqz(_Ptr, 0u);
 	}
@@ -354,7 +354,7 @@ internal partial class Module1
 		return (boost.OptionalDetailLink*)(*(long*)self + 16L);
 	}
 
-	internal unsafe static rr* CopyLzToRr(OptionalLink* source, rr* target)
+	internal unsafe static rr* CopyOptionalLinkToRr(OptionalLink* source, rr* target)
 	{
 		*(long*)target = *(long*)source;
 		return target;
@@ -429,7 +429,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static NodeIterator* IdentityGd(NodeIterator* _Arg)
+	internal unsafe static NodeIterator* IdentityNodeIterator(NodeIterator* _Arg)
 	{
 		return _Arg;
 	}
@@ -465,27 +465,27 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static void NoOpLzRange(OptionalLink* _First, OptionalLink* _Last)
+	internal unsafe static void NoOpOptionalLinkRange(OptionalLink* _First, OptionalLink* _Last)
 	{
 	}
 
-	internal unsafe static Element* IdentityDm(Element* _Arg)
+	internal unsafe static Element* IdentityElement(Element* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static vh* AssignDmToVh(vh* self, Element* element)
+	internal unsafe static vh* AssignElementToVh(vh* self, Element* element)
 	{
 		*(long*)self = (long)((ulong)element);
 		return self;
 	}
 
-	internal unsafe static CopyHolder* IdentityCt(CopyHolder* self)
+	internal unsafe static CopyHolder* IdentityCopyHolder(CopyHolder* self)
 	{
 		return self;
 	}
 
-	internal unsafe static vi* AssignDmToVi(vi* self, Element* element)
+	internal unsafe static vi* AssignElementToVi(vi* self, Element* element)
 	{
 		*(long*)self = (long)((ulong)element);
 		return self;
@@ -508,7 +508,7 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseScWrapper(sd* allocator, boost.io.detail.sc* _Ptr)
 	{
-		hqu(_Ptr);
+		DestroySc(_Ptr);
 	}
 
 	internal unsafe static qz** IdentityQzPointer(qz** _Val)
@@ -569,7 +569,7 @@ internal partial class Module1
 		*(long*)_It = (long)((ulong)_UIt);
 	}
 
-	internal unsafe static Buffer* IdentityFx(Buffer* _Val)
+	internal unsafe static Buffer* IdentityBuffer(Buffer* _Val)
 	{
 		return _Val;
 	}
@@ -581,7 +581,7 @@ internal partial class Module1
 
 	internal unsafe static void* ReleaseScBuffer(boost.io.detail.sc* self, uint flags)
 	{
-		hqu(self);
+		DestroySc(self);
 		if ((flags & 1u) != 0u)
 		{
 			delete((void*)self, 144UL);
@@ -613,7 +613,7 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static void NoOpOtScPair(OptionalFinal* self, boost.io.detail.sc* first, boost.io.detail.sc* last)
+	internal unsafe static void NoOpOptionalFinalScPair(OptionalFinal* self, boost.io.detail.sc* first, boost.io.detail.sc* last)
 	{
 	}
 
@@ -637,7 +637,7 @@ internal partial class Module1
 		void* ptr;
 		if (num >= 4096UL)
 		{
-			ptr = gat(num);
+			ptr = AllocateAligned(num);
 		}
 		else if (num != 0UL)
 		{
@@ -656,13 +656,13 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsNzZero(boost.OptionalDetailTag* self)
+	internal unsafe static bool IsOptionalDetailTagNonZero(boost.OptionalDetailTag* self)
 	{
 		return *(sbyte*)self != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsMsLessThan(ms* self, ms* _Right)
+	internal unsafe static bool IsMsNotLessThan(ms* self, ms* _Right)
 	{
 		return (ulong)(*(long*)self) >= (ulong)(*(long*)_Right);
 	}
@@ -728,13 +728,13 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsNzFalse(boost.OptionalDetailTag* self)
+	internal unsafe static bool IsOptionalDetailTagZero(boost.OptionalDetailTag* self)
 	{
 		return *(sbyte*)self == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool IsMsLessThanByte(ms* self, ms* _Right)
+	internal unsafe static bool IsMsLessThan(ms* self, ms* _Right)
 	{
 		return (ulong)(*(long*)self) < (ulong)(*(long*)_Right);
 	}
@@ -875,7 +875,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static sj* CreateSjFromDm(ox* self, _Not_a_node_tag tag, Element* _Val)
+	internal unsafe static sj* CreateSjFromElement(ox* self, _Not_a_node_tag tag, Element* _Val)
 	{
 		return iez((rc*)self, _Val);
 	}
@@ -891,16 +891,16 @@ internal partial class Module1
 
 	internal unsafe static void WriteIntToStream(fi* os, void* x)
 	{
-		jst(os, *(int*)x);
+		OutputInt(os, *(int*)x);
 	}
 
 	internal unsafe static void NoOpStreamOutput(fi* os, void* x)
 	{
 	}
 
-	internal unsafe static void WriteDmToStream(fi* os, void* x)
+	internal unsafe static void WriteElementToStream(fi* os, void* x)
 	{
-		ijo(os, (Element*)x);
+		OutputElement(os, (Element*)x);
 	}
 
 	internal unsafe static void NoOpStreamOutputTwo(fi* os, void* x)
@@ -909,7 +909,7 @@ internal partial class Module1
 
 	internal unsafe static void WriteSbytePointerToStream(fi* os, void* x)
 	{
-		iji(os, (sbyte*)x);
+		OutputCString(os, (sbyte*)x);
 	}
 
 	internal unsafe static void NoOpStreamOutputThree(fi* os, void* x)
@@ -918,19 +918,19 @@ internal partial class Module1
 
 	internal unsafe static void WriteLongToStream(fi* os, void* x)
 	{
-		iji(os, *(sbyte**)x);
+		OutputCString(os, *(sbyte**)x);
 	}
 
-	internal unsafe static void NoOpLzRangeCn(OptionalLink* first, OptionalLink* last, cn tag)
+	internal unsafe static void NoOpOptionalLinkRangeCn(OptionalLink* first, OptionalLink* last, cn tag)
 	{
 	}
 
-	internal unsafe static boost.OptionalDetailLink* IdentityOcHandle(boost.OptionalDetailLink* _Arg)
+	internal unsafe static boost.OptionalDetailLink* IdentityOptionalDetailLinkHandle(boost.OptionalDetailLink* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static vh* AssignDmToVhThis(vh* self, Element* _This_arg)
+	internal unsafe static vh* AssignElementToVhThis(vh* self, Element* _This_arg)
 	{
 		*(long*)self = (long)((ulong)_This_arg);
 		return self;
@@ -946,22 +946,22 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static CopyHolder* IdentityCtHandle(CopyHolder* _Arg)
+	internal unsafe static CopyHolder* IdentityCopyHolderHandle(CopyHolder* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static PairBase* IdentityPb(PairBase* _Arg)
+	internal unsafe static PairBase* IdentityPairBase(PairBase* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static PairBase* IdentityPbHandle(PairBase* _Arg)
+	internal unsafe static PairBase* IdentityPairBaseHandle(PairBase* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static vi* AssignDmToViThis(vi* self, Element* _This_arg)
+	internal unsafe static vi* AssignElementToViThis(vi* self, Element* _This_arg)
 	{
 		*(long*)self = (long)((ulong)_This_arg);
 		return self;
@@ -972,22 +972,22 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static MapFrame* IdentityMfHandle(MapFrame* _Arg)
+	internal unsafe static MapFrame* IdentityMapFrameHandle(MapFrame* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static MapFrame* IdentityMfAlias(MapFrame* _Arg)
+	internal unsafe static MapFrame* IdentityMapFrameAlias(MapFrame* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static SwapHandle* IdentityMeHandle(SwapHandle* _Arg)
+	internal unsafe static SwapHandle* IdentitySwapHandleHandle(SwapHandle* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static SwapHandle* IdentityMeAlias(SwapHandle* _Arg)
+	internal unsafe static SwapHandle* IdentitySwapHandleAlias(SwapHandle* _Arg)
 	{
 		return _Arg;
 	}
@@ -1077,7 +1077,7 @@ internal partial class Module1
 		return _Val;
 	}
 
-	internal unsafe static NodeAny* FinishNa(NodeAny* self)
+	internal unsafe static NodeAny* FinishNodeAny(NodeAny* self)
 	{
 		iep((SgBase*)self);
 		return self;
@@ -1088,7 +1088,7 @@ internal partial class Module1
 		DeallocateQzNode((uz*)self, _Pnode);
 	}
 
-	internal unsafe static MapOwner* FinishMo(MapOwner* self)
+	internal unsafe static MapOwner* FinishMapOwner(MapOwner* self)
 	{
 		ies((SsBase*)self);
 		return self;
@@ -1099,7 +1099,7 @@ internal partial class Module1
 		DeallocateRk((st*)self, _Pnode);
 	}
 
-	internal unsafe static MapQueue* FinishMq(MapQueue* self)
+	internal unsafe static MapQueue* FinishMapQueue(MapQueue* self)
 	{
 		iet((SwBase*)self);
 		return self;
@@ -1125,7 +1125,7 @@ internal partial class Module1
 		void* ptr;
 		if (num >= 4096UL)
 		{
-			ptr = gat(num);
+			ptr = AllocateAligned(num);
 		}
 		else if (num != 0UL)
 		{
@@ -1148,7 +1148,7 @@ internal partial class Module1
 		void* ptr;
 		if (num >= 4096UL)
 		{
-			ptr = gat(num);
+			ptr = AllocateAligned(num);
 		}
 		else if (num != 0UL)
 		{
@@ -1166,7 +1166,7 @@ internal partial class Module1
 		igv(_First, _Last, _Dest, (tr*)self);
 	}
 
-	internal unsafe static sbyte* GetMsPointer2(ms* _It)
+	internal unsafe static sbyte* GetMsPointer(ms* _It)
 	{
 		return *(sbyte**)_It;
 	}
@@ -1182,16 +1182,16 @@ internal partial class Module1
 
 	internal unsafe static void WriteIntPointerToStream(fi* os, int* x)
 	{
-		jst(os, *x);
+		OutputInt(os, *x);
 	}
 
-	internal unsafe static void NoOpFiDm(fi* os, Element* x)
+	internal unsafe static void NoOpFiElement(fi* os, Element* x)
 	{
 	}
 
-	internal unsafe static void WriteDmValueToStream(fi* os, Element* x)
+	internal unsafe static void WriteElementValueToStream(fi* os, Element* x)
 	{
-		ijo(os, x);
+		OutputElement(os, x);
 	}
 
 	internal unsafe static void NoOpFiAu(fi* os, g.au* x)
@@ -1200,7 +1200,7 @@ internal partial class Module1
 
 	internal unsafe static void WriteAuToStream(fi* os, g.au* x)
 	{
-		iji(os, (sbyte*)x);
+		OutputCString(os, (sbyte*)x);
 	}
 
 	internal unsafe static void NoOpFiSbytePointer(fi* os, sbyte** x)
@@ -1209,32 +1209,32 @@ internal partial class Module1
 
 	internal unsafe static void WriteSbytePointerValueToStream(fi* os, sbyte** x)
 	{
-		iji(os, *x);
+		OutputCString(os, *x);
 	}
 
-	internal unsafe static vh* AssignDmToVhExact(vh* self, _Exact_args_t tag, Element* _This_arg)
+	internal unsafe static vh* AssignElementToVhExact(vh* self, _Exact_args_t tag, Element* _This_arg)
 	{
 		*(long*)self = (long)((ulong)_This_arg);
 		return self;
 	}
 
-	internal unsafe static PairCursor* IdentityPc2(PairCursor* _Arg)
+	internal unsafe static PairCursor* IdentityPairCursor(PairCursor* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static vi* AssignDmToViExact(vi* self, _Exact_args_t tag, Element* _This_arg)
+	internal unsafe static vi* AssignElementToViExact(vi* self, _Exact_args_t tag, Element* _This_arg)
 	{
 		*(long*)self = (long)((ulong)_This_arg);
 		return self;
 	}
 
-	internal unsafe static OptionalBase* IdentityOv2(OptionalBase* _Arg)
+	internal unsafe static OptionalBase* IdentityOptionalBase(OptionalBase* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static pe* IdentityPe2(pe* _Arg)
+	internal unsafe static pe* IdentityPe(pe* _Arg)
 	{
 		return _Arg;
 	}
@@ -1288,7 +1288,7 @@ internal partial class Module1
 		return *(long*)_Last - *(long*)_First >> 2;
 	}
 
-	internal unsafe static boost.OptionalDetailTag* AssignNzFromRhs(boost.OptionalDetailTag* self, boost.OptionalDetailTag* rhs)
+	internal unsafe static boost.OptionalDetailTag* AssignOptionalDetailTagFromRhs(boost.OptionalDetailTag* self, boost.OptionalDetailTag* rhs)
 	{
 		iis((boost.optional_detail.pl*)self, (boost.optional_detail.pl*)rhs);
 		return self;
@@ -1298,13 +1298,13 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static MapFrame* FinishMf(MapFrame* self)
+	internal unsafe static MapFrame* FinishMapFrame(MapFrame* self)
 	{
 		iep((SgBase*)self);
 		return self;
 	}
 
-	internal unsafe static ulong MaxOwCount(OptionalCopy4* self)
+	internal unsafe static ulong MaxOptionalCopy4Count(OptionalCopy4* self)
 	{
 		return 230584300921369395UL;
 	}
@@ -1314,13 +1314,13 @@ internal partial class Module1
 		DeallocateSj((si*)self, _Pnode);
 	}
 
-	internal unsafe static PairBase* FinishPb(PairBase* self)
+	internal unsafe static PairBase* FinishPairBase(PairBase* self)
 	{
 		ies((SsBase*)self);
 		return self;
 	}
 
-	internal unsafe static ulong MaxPdCount(PairCopy* self)
+	internal unsafe static ulong MaxPairCopyCount(PairCopy* self)
 	{
 		return 230584300921369395UL;
 	}

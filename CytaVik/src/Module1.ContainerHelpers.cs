@@ -52,7 +52,7 @@ internal partial class Module1
   }
 
   [SpecialName]
-  internal static unsafe std.CopyHolder* CtPassThrough(std.CopyHolder* a, std.CopyHolder* A_1) => a;
+  internal static unsafe std.CopyHolder* CopyHolderPassThrough(std.CopyHolder* a, std.CopyHolder* A_1) => a;
 
   internal static long MaxLongValue() => 9223372036854775807 /*0x7FFFFFFFFFFFFFFF*/;
 
@@ -174,19 +174,19 @@ internal partial class Module1
     return a;
   }
 
-  internal static unsafe void NoopFinalizeFp(std.StringProxy* a)
+  internal static unsafe void NoopFinalizeStringProxy(std.StringProxy* a)
   {
   }
 
-  internal static unsafe void NoopFinalizeFt(std.StringBaseAlt* a)
+  internal static unsafe void NoopFinalizeStringBaseAlt(std.StringBaseAlt* a)
   {
   }
 
-  internal static unsafe void NoopFinalizeFx(std.Buffer* a)
+  internal static unsafe void NoopFinalizeBuffer(std.Buffer* a)
   {
   }
 
-  internal static unsafe std.Allocator* CastToFz(std.VectorProxy* a) => (std.Allocator*) a;
+  internal static unsafe std.Allocator* CastToAllocator(std.VectorProxy* a) => (std.Allocator*) a;
 
   internal static unsafe std.ListNode** GetSentinelLink(std.ListHead* a) => (std.ListNode**) (*(long*) a + 16L);
 
@@ -212,15 +212,15 @@ internal partial class Module1
 
   internal static unsafe std.ByteBuffer* ReturnAllocatorRef(std.ByteBuffer* a, std.ByteBuffer* _Al) => a;
 
-  internal static unsafe std.Buffer* CastToFx(std.StringProxy* a) => (std.Buffer*) a;
+  internal static unsafe std.Buffer* CastToBuffer(std.StringProxy* a) => (std.Buffer*) a;
 
-  internal static unsafe std.Buffer* CastToFxAlt(std.StringProxy* a) => (std.Buffer*) a;
+  internal static unsafe std.Buffer* CastToBufferAlt(std.StringProxy* a) => (std.Buffer*) a;
 
-  internal static unsafe std.ByteBuffer* CastToGi(std.StringProxy* a) => (std.ByteBuffer*) a;
+  internal static unsafe std.ByteBuffer* CastToByteBuffer(std.StringProxy* a) => (std.ByteBuffer*) a;
 
-  internal static unsafe std.ByteBuffer* CastToGiAlt(std.StringProxy* a) => (std.ByteBuffer*) a;
+  internal static unsafe std.ByteBuffer* CastToByteBufferAlt(std.StringProxy* a) => (std.ByteBuffer*) a;
 
-  internal static unsafe void NoopFp(std.StringProxy* a)
+  internal static unsafe void NoopStringProxy(std.StringProxy* a)
   {
   }
 
@@ -245,21 +245,21 @@ internal partial class Module1
     return (sbyte*) voidPtr;
   }
 
-  internal static unsafe std.Allocator* CastGlToFz(std.ListProxy* a) => (std.Allocator*) a;
+  internal static unsafe std.Allocator* CastListProxyToAllocator(std.ListProxy* a) => (std.Allocator*) a;
 
-  internal static unsafe std.Element** CastFyToDmPtr(std.VectorProxy* a) => (std.Element**) a;
+  internal static unsafe std.Element** CastVectorProxyToElementPtr(std.VectorProxy* a) => (std.Element**) a;
 
-  internal static unsafe std.ListEnd* CastFyToGm(std.VectorProxy* a) => (std.ListEnd*) a;
+  internal static unsafe std.ListEnd* CastVectorProxyToListEnd(std.VectorProxy* a) => (std.ListEnd*) a;
 
-  internal static unsafe void NoopFy(std.VectorProxy* a)
+  internal static unsafe void NoopVectorProxy(std.VectorProxy* a)
   {
   }
 
-  internal static unsafe std.ListIterator* CastGnToGo(std.ListIteratorBase* a) => (std.ListIterator*) a;
+  internal static unsafe std.ListIterator* CastListIteratorBaseToListIterator(std.ListIteratorBase* a) => (std.ListIterator*) a;
 
-  internal static unsafe std.ListHead* CastGoToGa(std.ListIterator* a) => (std.ListHead*) a;
+  internal static unsafe std.ListHead* CastListIteratorToListHead(std.ListIterator* a) => (std.ListHead*) a;
 
-  internal static unsafe std.NodeAllocator* CastGcToGp(std.ListBase* a) => (std.NodeAllocator*) a;
+  internal static unsafe std.NodeAllocator* CastListBaseToNodeAllocator(std.ListBase* a) => (std.NodeAllocator*) a;
 
   internal static unsafe void DeallocateNode(std.ListBase* a, std.ListNode* _Pnode) => Module1.DeallocateNodeMemory((std.NodeAllocator*) a, _Pnode);
 
@@ -269,35 +269,35 @@ internal partial class Module1
     return b;
   }
 
-  internal static unsafe std.TableView* CastGeToGs(std.IndexTable* a) => (std.TableView*) a;
+  internal static unsafe std.TableView* CastIndexTableToTableView(std.IndexTable* a) => (std.TableView*) a;
 
-  internal static unsafe std.TableEnd* CastGfToGt(std.PointerTable* a) => (std.TableEnd*) a;
+  internal static unsafe std.TableEnd* CastPointerTableToTableEnd(std.PointerTable* a) => (std.TableEnd*) a;
 
   internal static unsafe void AssignRange(std.VectorBase* a, std.Element* _First, std.Element* _Last) => Module1.DestroyRange(_First, _Last, (std.Allocator*) a);
 
-  internal static unsafe std.Buffer* CastFtToFx(std.StringBaseAlt* a) => (std.Buffer*) a;
+  internal static unsafe std.Buffer* CastStringBaseAltToBuffer(std.StringBaseAlt* a) => (std.Buffer*) a;
 
-  internal static unsafe std.Buffer* CastFtToFxAlt(std.StringBaseAlt* a) => (std.Buffer*) a;
+  internal static unsafe std.Buffer* CastStringBaseAltToBufferAlt(std.StringBaseAlt* a) => (std.Buffer*) a;
 
-  internal static unsafe std.ByteBuffer* CastFtToGi(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
+  internal static unsafe std.ByteBuffer* CastStringBaseAltToByteBuffer(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
 
-  internal static unsafe std.ByteBuffer* CastFtToGiAlt(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
+  internal static unsafe std.ByteBuffer* CastStringBaseAltToByteBufferAlt(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
 
   internal static unsafe ulong MaxSizeValue(std.ByteBuffer* A_0) => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
 
-  internal static unsafe std.ListEnd* CastGlToGm(std.ListProxy* a) => (std.ListEnd*) a;
+  internal static unsafe std.ListEnd* CastListProxyToListEnd(std.ListProxy* a) => (std.ListEnd*) a;
 
-  internal static unsafe std.Element** CastFyToDmPtrAlt(std.VectorProxy* a) => (std.Element**) a;
+  internal static unsafe std.Element** CastVectorProxyToElementPtrAlt(std.VectorProxy* a) => (std.Element**) a;
 
-  internal static unsafe std.ListEnd* CastFyToGmAlt(std.VectorProxy* a) => (std.ListEnd*) a;
+  internal static unsafe std.ListEnd* CastVectorProxyToListEndAlt(std.VectorProxy* a) => (std.ListEnd*) a;
 
-  internal static unsafe std.NodeAllocator* CastGoToGp(std.ListIterator* a) => (std.NodeAllocator*) a;
-
-  [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool NotEqualBx(std.ListCursor* a, std.ListCursor* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe std.NodeAllocator* CastListIteratorToNodeAllocator(std.ListIterator* a) => (std.NodeAllocator*) a;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualBx(std.ListCursor* a, std.ListCursor* _Right) => *(long*) a == *(long*) _Right;
+  internal static unsafe bool NotEqualListCursor(std.ListCursor* a, std.ListCursor* _Right) => *(long*) a != *(long*) _Right;
+
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal static unsafe bool EqualListCursor(std.ListCursor* a, std.ListCursor* _Right) => *(long*) a == *(long*) _Right;
 
   internal static unsafe std.ListIteratorLink* InitNodeLink(std.ListIteratorLink* a, std.ListNode* _Pnode, std.ListHead* _Plist)
   {
@@ -307,25 +307,25 @@ internal partial class Module1
 
   internal static unsafe void InitListHead(std.ListBase* a) => *(long*) a = (long) Module1.AllocateHeadNode(a);
 
-  internal static unsafe std.TableView* CastGzToGs(std.TableProxy* a) => (std.TableView*) a;
+  internal static unsafe std.TableView* CastTableProxyToTableView(std.TableProxy* a) => (std.TableView*) a;
 
-  internal static unsafe std.TableEnd* CastHaToGt(std.TableProxyAlt* a) => (std.TableEnd*) a;
+  internal static unsafe std.TableEnd* CastTableProxyAltToTableEnd(std.TableProxyAlt* a) => (std.TableEnd*) a;
 
-  internal static unsafe std.ListEnd* CastGlToGmAlt(std.ListProxy* a) => (std.ListEnd*) a;
+  internal static unsafe std.ListEnd* CastListProxyToListEndAlt(std.ListProxy* a) => (std.ListEnd*) a;
 
-  internal static unsafe std.ListCursor* ClearBx(std.ListCursor* a)
+  internal static unsafe std.ListCursor* ClearListCursor(std.ListCursor* a)
   {
     Module1.ResetHeadBase((std.HeadBase*) a);
     return a;
   }
 
-  internal static unsafe std.ListCursor* InitBx(std.ListCursor* a, std.ListNode* _Pnode, std.ListHead* _Plist)
+  internal static unsafe std.ListCursor* InitListCursor(std.ListCursor* a, std.ListNode* _Pnode, std.ListHead* _Plist)
   {
     *(long*) a = (long) _Pnode;
     return a;
   }
 
-  internal static unsafe std.HeadBase* InitHb(std.HeadBase* a, std.ListNode* _Pnode, std.ListHead* _Plist)
+  internal static unsafe std.HeadBase* InitHeadBase(std.HeadBase* a, std.ListNode* _Pnode, std.ListHead* _Plist)
   {
     *(long*) a = (long) _Pnode;
     return a;
@@ -340,13 +340,13 @@ internal partial class Module1
     return (std.ListNode*) ptr;
   }
 
-  internal static unsafe std.Element* ReturnDmArg(std.Element* _Arg) => _Arg;
+  internal static unsafe std.Element* ReturnElementArg(std.Element* _Arg) => _Arg;
 
-  internal static unsafe std.Element* ReturnDmValue(std.Element* _Arg) => _Arg;
+  internal static unsafe std.Element* ReturnElementValue(std.Element* _Arg) => _Arg;
 
-  internal static unsafe std.Element* ReturnDmPtr(std.Element* _Ptr) => _Ptr;
+  internal static unsafe std.Element* ReturnElementPtr(std.Element* _Ptr) => _Ptr;
 
-  internal static unsafe void AssignDmAt(std.Allocator* __unnamed000, std.Element* _Ptr, std.Element* a) => Module1.ConstructElement(_Ptr, a);
+  internal static unsafe void AssignElementAt(std.Allocator* __unnamed000, std.Element* _Ptr, std.Element* a) => Module1.ConstructElement(_Ptr, a);
 
   internal static unsafe ulong* SmallerPointer(ulong* _Left, ulong* _Right)
   {
@@ -355,25 +355,25 @@ internal partial class Module1
 
   internal static unsafe sbyte* ReturnSbytePtr(sbyte* _Ptr) => _Ptr;
 
-  internal static unsafe std.ByteBuffer* ReturnGi(std.ByteBuffer* _Arg) => _Arg;
+  internal static unsafe std.ByteBuffer* ReturnByteBuffer(std.ByteBuffer* _Arg) => _Arg;
 
-  internal static unsafe std.NodeSlot* ReturnHg(std.NodeSlot* _Val) => _Val;
+  internal static unsafe std.NodeSlot* ReturnNodeSlot(std.NodeSlot* _Val) => _Val;
 
   internal static unsafe void DeallocateNodeMemory(std.NodeAllocator* _Al, std.ListNode* _Ptr) => Module1.@delete((void*) _Ptr, 88UL);
 
   internal static unsafe sbyte** ReturnSbytePtrPtr(sbyte** _Val) => _Val;
 
-  internal static unsafe void NoopGiSbytePtr(std.ByteBuffer* __unnamed000, sbyte** _Ptr)
+  internal static unsafe void NoopByteBufferSbytePtr(std.ByteBuffer* __unnamed000, sbyte** _Ptr)
   {
   }
 
   internal static unsafe void AssignSbytePtr(std.ByteBuffer* __unnamed000, sbyte** _Ptr, sbyte** a) => *_Ptr = *a;
 
-  internal static unsafe std.Buffer* ReturnFx(std.Buffer* _Val) => _Val;
+  internal static unsafe std.Buffer* ReturnBuffer(std.Buffer* _Val) => _Val;
 
   internal static unsafe void* AllocateRaw(ulong _Bytes) => _Bytes >= 4096UL ? Module1.AllocateAligned(_Bytes) : (_Bytes != 0UL ? Module1.@new(_Bytes) : (void*) null);
 
-  internal static unsafe std.ListHead* ReturnGa(std.ListHead* _Val) => _Val;
+  internal static unsafe std.ListHead* ReturnListHead(std.ListHead* _Val) => _Val;
 
   internal static unsafe void SwapSbyte(sbyte* _Left, sbyte* _Right)
   {
@@ -382,9 +382,9 @@ internal partial class Module1
     *_Right = num;
   }
 
-  internal static unsafe std.ListNode** ReturnGbPtrPtr(std.ListNode** _Val) => _Val;
+  internal static unsafe std.ListNode** ReturnListNodePtrPtr(std.ListNode** _Val) => _Val;
 
-  internal static unsafe void AssignGbPtr(std.NodeAllocator* __unnamed000, std.ListNode** _Ptr, std.ListNode** a) => *_Ptr = *a;
+  internal static unsafe void AssignListNodePtr(std.NodeAllocator* __unnamed000, std.ListNode** _Ptr, std.ListNode** a) => *_Ptr = *a;
 
   internal static ulong MaxCountBytes(ulong _Count) => _Count * 88UL > 209622091746699450UL ? ulong.MaxValue : _Count * 88UL;
 
@@ -403,43 +403,43 @@ internal partial class Module1
     return (std.Element*) ptr;
   }
 
-  internal static unsafe std.Allocator* ReturnFz(std.Allocator* a) => a;
+  internal static unsafe std.Allocator* ReturnAllocator(std.Allocator* a) => a;
 
-  internal static unsafe std.ByteBuffer* ReturnGiAlt(std.ByteBuffer* a) => a;
+  internal static unsafe std.ByteBuffer* ReturnByteBufferAlt(std.ByteBuffer* a) => a;
 
-  internal static unsafe std.Allocator* ReturnFzAlt(std.Allocator* a, std.Allocator* _Al) => a;
+  internal static unsafe std.Allocator* ReturnAllocatorAlt(std.Allocator* a, std.Allocator* _Al) => a;
 
-  internal static unsafe ulong MaxFzSize(std.Allocator* A_0) => 576460752303423487 /*0x07FFFFFFFFFFFFFF*/;
+  internal static unsafe ulong MaxAllocatorSize(std.Allocator* A_0) => 576460752303423487 /*0x07FFFFFFFFFFFFFF*/;
 
-  internal static unsafe std.Allocator* CastFyToFz(std.VectorProxy* a) => (std.Allocator*) a;
+  internal static unsafe std.Allocator* CastVectorProxyToAllocator(std.VectorProxy* a) => (std.Allocator*) a;
 
   internal static unsafe void CopyRangeWithTag(std.VectorBase* a, std.Element* _First, std.Element* _Last, std.Element* _Dest, std.TagArg __unnamed003) => Module1.UninitializedMove(_First, _Last, _Dest, (std.Allocator*) a);
 
   internal static unsafe std.Buffer._Bxty* ReturnBxty(std.Buffer._Bxty* a) => a;
 
-  internal static unsafe std.Allocator* CastGlToFzAlt(std.ListProxy* a) => (std.Allocator*) a;
+  internal static unsafe std.Allocator* CastListProxyToAllocatorAlt(std.ListProxy* a) => (std.Allocator*) a;
 
   internal static unsafe sbyte** ReturnSbytePtrPtrArg(sbyte** _Arg) => _Arg;
 
-  internal static unsafe std.VectorBase* ReturnEm(std.VectorBase* _Arg) => _Arg;
+  internal static unsafe std.VectorBase* ReturnVectorBase(std.VectorBase* _Arg) => _Arg;
 
-  internal static unsafe std.EdgeArg* ReturnEd(std.EdgeArg* _Arg) => _Arg;
+  internal static unsafe std.EdgeArg* ReturnEdgeArg(std.EdgeArg* _Arg) => _Arg;
 
-  internal static unsafe std.ByteBuffer* ReturnGiArg(std.ByteBuffer* _Arg) => _Arg;
+  internal static unsafe std.ByteBuffer* ReturnByteBufferArg(std.ByteBuffer* _Arg) => _Arg;
 
-  internal static unsafe void NoopGpPtr(std.NodeAllocator* __unnamed000, std.ListNode** _Ptr)
+  internal static unsafe void NoopNodeAllocatorPtr(std.NodeAllocator* __unnamed000, std.ListNode** _Ptr)
   {
   }
 
   internal static unsafe sbyte** ReturnSbytePtrPtrArg2(sbyte** _Arg) => _Arg;
 
-  internal static unsafe std.NodeIterator* ReturnGd(std.NodeIterator* _Arg) => _Arg;
+  internal static unsafe std.NodeIterator* ReturnNodeIterator(std.NodeIterator* _Arg) => _Arg;
 
   internal static unsafe std._Zero_then_variadic_args_t* ReturnZeroTag(std._Zero_then_variadic_args_t* _Arg) => _Arg;
 
   internal static unsafe sbyte* ReturnSbytePtrArg(sbyte* _Arg) => _Arg;
 
-  internal static unsafe std.ListNode** ReturnGbPtrPtrArg(std.ListNode** _Arg) => _Arg;
+  internal static unsafe std.ListNode** ReturnListNodePtrPtrArg(std.ListNode** _Arg) => _Arg;
 
   internal static unsafe long ElementDistance(std.Element** _First, std.Element** _Last) => (*(long*) _Last - *(long*) _First) >> 5;
 
@@ -459,67 +459,67 @@ internal partial class Module1
 
   internal static unsafe void AssignIterator(std.Element** _It, std.Element* _UIt) => *(long*) _It = (long) _UIt;
 
-  internal static unsafe std.Allocator* ReturnFzArg(std.Allocator* _Arg) => _Arg;
+  internal static unsafe std.Allocator* ReturnAllocatorArg(std.Allocator* _Arg) => _Arg;
 
-  internal static unsafe std.ListIteratorLink* ClearHbReturn(std.ListIteratorLink* a)
+  internal static unsafe std.ListIteratorLink* ClearHeadBaseReturn(std.ListIteratorLink* a)
   {
     Module1.ClearHeadBase((std.HeadBase*) a);
     return a;
   }
 
-  internal static unsafe std.NodeIterator* CastGcToGd(std.ListBase* a) => (std.NodeIterator*) a;
+  internal static unsafe std.NodeIterator* CastListBaseToNodeIterator(std.ListBase* a) => (std.NodeIterator*) a;
 
   internal static unsafe void DeallocateNodeAlt(std.ListBase* a, std.ListNode* _Pnode) => Module1.DeallocateNodeMemory((std.NodeAllocator*) a, _Pnode);
 
-  internal static unsafe std.Element* CastEiToDm(std.NodeFactory* a, std.NodeSlot* _Val) => (std.Element*) _Val;
+  internal static unsafe std.Element* CastNodeFactoryToElement(std.NodeFactory* a, std.NodeSlot* _Val) => (std.Element*) _Val;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool LessDm(std.NodeIterator* a, std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
+  internal static unsafe bool LessElement(std.NodeIterator* a, std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
 
-  internal static unsafe std.NodeIterator* CastGnToGd(std.ListIteratorBase* a) => (std.NodeIterator*) a;
+  internal static unsafe std.NodeIterator* CastListIteratorBaseToNodeIterator(std.ListIteratorBase* a) => (std.NodeIterator*) a;
 
-  internal static unsafe std.ListCursor* ClearBxReturn(std.ListCursor* a)
+  internal static unsafe std.ListCursor* ClearListCursorReturn(std.ListCursor* a)
   {
     Module1.ClearHeadBase((std.HeadBase*) a);
     return a;
   }
 
-  internal static unsafe std.NodeSlot* ReturnHgArg(std.NodeSlot* _Arg) => _Arg;
+  internal static unsafe std.NodeSlot* ReturnNodeSlotArg(std.NodeSlot* _Arg) => _Arg;
 
-  internal static unsafe std.Element* CastHgToDm(std.NodeSlot* _Val) => (std.Element*) _Val;
+  internal static unsafe std.Element* CastNodeSlotToElement(std.NodeSlot* _Val) => (std.Element*) _Val;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool LessDmAlt(std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
+  internal static unsafe bool LessElementAlt(std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
 
   internal static unsafe ulong MaxNodeCount(std.NodeFactory* a) => 209622091746699450;
 
   internal static unsafe ulong MaxNodeCountAlt(std.NodeAllocator* A_0) => 209622091746699450;
 
-  internal static unsafe std.NodeAllocator* CastGcToGpAlt(std.ListBase* a) => (std.NodeAllocator*) a;
+  internal static unsafe std.NodeAllocator* CastListBaseToNodeAllocatorAlt(std.ListBase* a) => (std.NodeAllocator*) a;
 
-  internal static unsafe std.ListIterator* CastGnToGoAlt(std.ListIteratorBase* a) => (std.ListIterator*) a;
+  internal static unsafe std.ListIterator* CastListIteratorBaseToListIteratorAlt(std.ListIteratorBase* a) => (std.ListIterator*) a;
 
-  internal static unsafe std.NodeAllocator* CastGoToGpAlt(std.ListIterator* a) => (std.NodeAllocator*) a;
+  internal static unsafe std.NodeAllocator* CastListIteratorToNodeAllocatorAlt(std.ListIterator* a) => (std.NodeAllocator*) a;
 
   internal static unsafe std.ListNode* ReturnNode(std.NodeFactory* a, std.ListNode* _Node, std.NodeSlot* __unnamed001) => _Node;
 
-  internal static unsafe std.ListIteratorLink* ReturnGqArg(std.ListIteratorLink* _Arg) => _Arg;
+  internal static unsafe std.ListIteratorLink* ReturnListIteratorLinkArg(std.ListIteratorLink* _Arg) => _Arg;
 
   internal static unsafe bool* ReturnBoolPtr(bool* _Arg) => _Arg;
 
-  internal static unsafe std.ListIteratorLink* ReturnGqArgAlt(std.ListIteratorLink* _Arg) => _Arg;
+  internal static unsafe std.ListIteratorLink* ReturnListIteratorLinkArgAlt(std.ListIteratorLink* _Arg) => _Arg;
 
-  internal static unsafe void NoopFyCopy(std.VectorProxy* a, std.VectorProxy* _Right)
+  internal static unsafe void NoopVectorProxyCopy(std.VectorProxy* a, std.VectorProxy* _Right)
   {
   }
 
-  internal static unsafe std.VectorBase* ReturnEmArg(std.VectorBase* _Arg) => _Arg;
+  internal static unsafe std.VectorBase* ReturnVectorBaseArg(std.VectorBase* _Arg) => _Arg;
 
-  internal static unsafe std.Element* ReturnDmArgAlt(std.Element* _Arg) => _Arg;
+  internal static unsafe std.Element* ReturnElementArgAlt(std.Element* _Arg) => _Arg;
 
-  internal static unsafe std.Allocator* ReturnFzArgAlt(std.Allocator* _Arg) => _Arg;
+  internal static unsafe std.Allocator* ReturnAllocatorArgAlt(std.Allocator* _Arg) => _Arg;
 
-  internal static unsafe std.VectorBase* ReturnEmArgAlt(std.VectorBase* _Arg) => _Arg;
+  internal static unsafe std.VectorBase* ReturnVectorBaseArgAlt(std.VectorBase* _Arg) => _Arg;
 
   internal static ulong MaxUlongValue() => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
 
@@ -555,7 +555,7 @@ internal partial class Module1
 
   internal static unsafe boost.none_t* InitNone(boost.none_t* a, boost.none_t.init_tag A_1) => a;
 
-  internal static unsafe std.CopyHolder* CtPassThrough(std.CopyHolder* a) => a;
+  internal static unsafe std.CopyHolder* CopyHolderPassThrough(std.CopyHolder* a) => a;
 
   internal static unsafe boost.optional_ns.in_place_init_t* InitInPlace(boost.optional_ns.in_place_init_t* a, boost.optional_ns.in_place_init_t.init_tag A_1) => a;
 
@@ -631,123 +631,123 @@ internal partial class Module1
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualOh(std.OptionalHolder* a, std.OptionalHolder* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualOptionalHolder(std.OptionalHolder* a, std.OptionalHolder* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe std.OptionalLink* GetLzPlus16(std.OptionalIter* a) => (std.OptionalLink*) (*(long*) a + 16L);
+  internal static unsafe std.OptionalLink* GetOptionalLinkPlus16(std.OptionalIter* a) => (std.OptionalLink*) (*(long*) a + 16L);
 
-  internal static unsafe std.OptionalIter* CopyOjToOi(std.OptionalCopy* a, std.OptionalIter* b)
+  internal static unsafe std.OptionalIter* CopyOptionalCopyToOptionalIter(std.OptionalCopy* a, std.OptionalIter* b)
   {
     *(long*) b = *(long*) a;
     return b;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualOk(std.OptionalKey* a, std.OptionalKey* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualOptionalKey(std.OptionalKey* a, std.OptionalKey* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe std.MapFrame* GetMfPlus16(std.OptionalLink2* a) => (std.MapFrame*) (*(long*) a + 16L);
+  internal static unsafe std.MapFrame* GetMapFramePlus16(std.OptionalLink2* a) => (std.MapFrame*) (*(long*) a + 16L);
 
-  internal static unsafe std.OptionalLink2* CopyOmToOl(std.OptionalCopy2* a, std.OptionalLink2* b)
+  internal static unsafe std.OptionalLink2* CopyOptionalCopy2ToOptionalLink2(std.OptionalCopy2* a, std.OptionalLink2* b)
   {
     *(long*) b = *(long*) a;
     return b;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualOo(std.OptionalEq* a, std.OptionalEq* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualOptionalEq(std.OptionalEq* a, std.OptionalEq* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe std.SwapHandle* GetMePlus16(std.OptionalIter2* a) => (std.SwapHandle*) (*(long*) a + 16L);
+  internal static unsafe std.SwapHandle* GetSwapHandlePlus16(std.OptionalIter2* a) => (std.SwapHandle*) (*(long*) a + 16L);
 
-  internal static unsafe std.OptionalIter2* CopyOqToOp(std.OptionalCopy3* a, std.OptionalIter2* b)
+  internal static unsafe std.OptionalIter2* CopyOptionalCopy3ToOptionalIter2(std.OptionalCopy3* a, std.OptionalIter2* b)
   {
     *(long*) b = *(long*) a;
     return b;
   }
 
-  internal static unsafe std.NodeSlot* GetHgPlus32(std.ListCursor* a) => (std.NodeSlot*) (*(long*) a + 32L);
+  internal static unsafe std.NodeSlot* GetNodeSlotPlus32(std.ListCursor* a) => (std.NodeSlot*) (*(long*) a + 32L);
 
-  internal static unsafe std.ListCursor* CopyEiToBx(std.NodeFactory* a, std.ListCursor* b)
+  internal static unsafe std.ListCursor* CopyNodeFactoryToListCursor(std.NodeFactory* a, std.ListCursor* b)
   {
     *(long*) b = *(long*) a;
     return b;
   }
 
-  internal static unsafe void FinalizeOt(std.OptionalFinal* a) => Module1.FreeOptionalFinal(a);
+  internal static unsafe void FinalizeOptionalFinal(std.OptionalFinal* a) => Module1.FreeOptionalFinal(a);
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualNa(std.NodeAny* a, std.NodeAny* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualNodeAny(std.NodeAny* a, std.NodeAny* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe std.MapFrame* ClearSgMf(std.MapFrame* a)
+  internal static unsafe std.MapFrame* ClearMapFrame(std.MapFrame* a)
   {
     Module1.DestroySgBase((std.SgBase*) a);
     return a;
   }
 
-  internal static unsafe std.OptionalBase* GetOvPlus32(std.MapFrame* a) => (std.OptionalBase*) (*(long*) a + 32L);
+  internal static unsafe std.OptionalBase* GetOptionalBasePlus32(std.MapFrame* a) => (std.OptionalBase*) (*(long*) a + 32L);
 
-  internal static unsafe std.MapFrame* ResetMf(std.MapFrame* a)
+  internal static unsafe std.MapFrame* ResetMapFrame(std.MapFrame* a)
   {
     *(long*) a = 0L;
     return a;
   }
 
-  internal static unsafe std.MapFrame* CopyOwToMf(std.OptionalCopy4* a, std.MapFrame* b)
+  internal static unsafe std.MapFrame* CopyOptionalCopy4ToMapFrame(std.OptionalCopy4* a, std.MapFrame* b)
   {
     *(long*) b = *(long*) a;
     return b;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualOy(std.OptionalCursor* a, std.OptionalCursor* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualOptionalCursor(std.OptionalCursor* a, std.OptionalCursor* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe std.OptionalCursor* AdvanceOy(std.OptionalCursor* a)
+  internal static unsafe std.OptionalCursor* AdvanceOptionalCursor(std.OptionalCursor* a)
   {
     *(long*) a = *(long*) a + 32L;
     return a;
   }
 
-  internal static unsafe std.Element* DerefOy(std.OptionalCursor* a) => (std.Element*) *(long*) a;
+  internal static unsafe std.Element* DerefOptionalCursor(std.OptionalCursor* a) => (std.Element*) *(long*) a;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualMa(std.MapAny* a, std.MapAny* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualMapAny(std.MapAny* a, std.MapAny* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe boost.OptionalDetailLink* GetOcPlus16(std.OptionalLink* a) => (boost.OptionalDetailLink*) (*(long*) a + 16L);
+  internal static unsafe boost.OptionalDetailLink* GetOptionalDetailLinkPlus16(std.OptionalLink* a) => (boost.OptionalDetailLink*) (*(long*) a + 16L);
 
-  internal static unsafe std.OptionalLink* ResetLz(std.OptionalLink* a)
+  internal static unsafe std.OptionalLink* ResetOptionalLink(std.OptionalLink* a)
   {
     *(long*) a = 0L;
     return a;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualMo(std.MapOwner* a, std.MapOwner* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualMapOwner(std.MapOwner* a, std.MapOwner* _Right) => *(long*) a != *(long*) _Right;
 
-  internal static unsafe std.PairBase* ClearSsPb(std.PairBase* a)
+  internal static unsafe std.PairBase* ClearPairBase(std.PairBase* a)
   {
     Module1.DestroySsBase((std.SsBase*) a);
     return a;
   }
 
-  internal static unsafe std.PairCursor* GetPcPlus32(std.PairBase* a) => (std.PairCursor*) (*(long*) a + 32L);
+  internal static unsafe std.PairCursor* GetPairCursorPlus32(std.PairBase* a) => (std.PairCursor*) (*(long*) a + 32L);
 
-  internal static unsafe std.PairBase* ResetPb(std.PairBase* a)
+  internal static unsafe std.PairBase* ResetPairBase(std.PairBase* a)
   {
     *(long*) a = 0L;
     return a;
   }
 
-  internal static unsafe std.PairBase* CopyPdToPb(std.PairCopy* a, std.PairBase* b)
+  internal static unsafe std.PairBase* CopyPairCopyToPairBase(std.PairCopy* a, std.PairBase* b)
   {
     *(long*) b = *(long*) a;
     return b;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualMq(std.MapQueue* a, std.MapQueue* _Right) => *(long*) a != *(long*) _Right;
+  internal static unsafe bool NotEqualMapQueue(std.MapQueue* a, std.MapQueue* _Right) => *(long*) a != *(long*) _Right;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool LessMq(std.MapQueue* a, std.MapQueue* _Right) => *(long*) a == *(long*) _Right;
+  internal static unsafe bool EqualMapQueue(std.MapQueue* a, std.MapQueue* _Right) => *(long*) a == *(long*) _Right;
 
-  internal static unsafe std.SwapHandle* ClearSw(std.SwapHandle* a)
+  internal static unsafe std.SwapHandle* ClearSwapHandle(std.SwapHandle* a)
   {
     Module1.DestroySwBase((std.SwBase*) a);
     return a;

@@ -28,11 +28,11 @@ internal partial class Module1
 		if (256204778801521550uL < _Count)
 		{
 			size = ulong.MaxValue;
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size >= 4096)
 		{
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size != 0)
 		{
@@ -128,7 +128,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyYr(std.za* _Pad, std.yr* _Ptr)
 	{
-		iwr(_Ptr);
+		DestroyYr(_Ptr);
 	}
 
 	internal static unsafe void DeallocateYxBlock(std.za* _Al, std.yx* _Ptr)
@@ -164,7 +164,7 @@ internal partial class Module1
 
 	internal static unsafe void* ReleaseYrBlock(std.yr* self, uint flags)
 	{
-		iwr(self);
+		DestroyYr(self);
 		if ((flags & 1u) != 0)
 		{
 			delete(self, 40uL);
@@ -211,11 +211,11 @@ internal partial class Module1
 		if (461168601842738790uL < _Count)
 		{
 			size = ulong.MaxValue;
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size >= 4096)
 		{
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size != 0)
 		{
@@ -255,11 +255,11 @@ internal partial class Module1
 		if (2305843009213693951uL < _Count)
 		{
 			size = ulong.MaxValue;
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size >= 4096)
 		{
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size != 0)
 		{
@@ -592,13 +592,13 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool HasComments(Json.StyledWriter* self, Json.Value* value)
 	{
-		return ixk(value, Json.CommentPlacement.commentBefore) || ixk(value, Json.CommentPlacement.commentAfterOnSameLine) || ixk(value, Json.CommentPlacement.commentAfter);
+		return HasComment(value, Json.CommentPlacement.commentBefore) || HasComment(value, Json.CommentPlacement.commentAfterOnSameLine) || HasComment(value, Json.CommentPlacement.commentAfter);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool HasStreamComments(Json.StyledStreamWriter* self, Json.Value* value)
 	{
-		return ixk(value, Json.CommentPlacement.commentBefore) || ixk(value, Json.CommentPlacement.commentAfterOnSameLine) || ixk(value, Json.CommentPlacement.commentAfter);
+		return HasComment(value, Json.CommentPlacement.commentBefore) || HasComment(value, Json.CommentPlacement.commentAfterOnSameLine) || HasComment(value, Json.CommentPlacement.commentAfter);
 	}
 
 	internal static unsafe std.ph* AdvancePh(std.ph* self)
@@ -607,17 +607,17 @@ internal partial class Module1
 		return self;
 	}
 
-	internal static unsafe Element* GetDmFromPh(std.ph* self)
+	internal static unsafe Element* GetElementFromPh(std.ph* self)
 	{
 		return (Element*)(*(long*)self);
 	}
 
-	internal static unsafe Element* GetDmAtIndex(VectorBase* self, ulong _Pos)
+	internal static unsafe Element* GetElementAtIndex(VectorBase* self, ulong _Pos)
 	{
 		return (Element*)((long)(_Pos * 32) + *(long*)self);
 	}
 
-	internal static unsafe void InsertDm(VectorBase* self, Element* _Val)
+	internal static unsafe void InsertElement(VectorBase* self, Element* _Val)
 	{
 		jkj(self, _Val);
 	}
@@ -787,11 +787,11 @@ internal partial class Module1
 		if (768614336404564650uL < _Count)
 		{
 			size = ulong.MaxValue;
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size >= 4096)
 		{
-			block = gat(size);
+			block = AllocateAligned(size);
 		}
 		else if (size != 0)
 		{
@@ -879,7 +879,7 @@ internal partial class Module1
 
 	internal static unsafe void* ReleaseNativeMediaReceiver(CytaVik.NativeMediaReciever* self, uint flags)
 	{
-		jny(self);
+		DestroyNativeMediaReceiver(self);
 		if ((flags & 1u) != 0)
 		{
 			delete(self, 56uL);

@@ -19,7 +19,7 @@ internal partial class Module1
   internal static unsafe void delete(void* _Ptr, ulong _Size) => Marshal.FreeHGlobal((IntPtr) _Ptr);
 
   /// <summary>NativeMediaReciever's destructor: destroys its player, then frees its sink handle.</summary>
-  internal static unsafe void jny(CytaVik.NativeMediaReciever* self)
+  internal static unsafe void DestroyNativeMediaReceiver(CytaVik.NativeMediaReciever* self)
   {
     if (self->Player != null)
       vn_player_destroy(self->Player);
@@ -31,7 +31,6 @@ internal partial class Module1
   internal static extern unsafe void __ExceptionPtrCopy(void* a, void* _Rhs);
   internal static extern unsafe void* memmove(void* _Dst, void* _Src, ulong _Size);
   internal static extern unsafe void* AllocateAligned(ulong _Bytes);
-  internal static extern unsafe void* gat(ulong _Bytes);
   internal static extern unsafe void* AllocateNative(ulong _Size);
   internal static extern void FreeNative(long _Ptr);
   internal static extern unsafe void __ehvec_dtor(void* ptr, ulong size, ulong count, delegate*<void*, void> destructor);
@@ -66,7 +65,7 @@ internal partial class Module1
   internal static extern unsafe void DeallocateRk(std.st* _Al, std.rk* _Ptr);
   internal static extern unsafe void DeallocateRn(std.sz* _Al, std.rn* _Ptr);
   internal static extern unsafe void DeallocateSj(std.si* _Al, std.sj* _Ptr);
-  internal static extern unsafe void hqu(boost.io.detail.sc* a);
+  internal static extern unsafe void DestroySc(boost.io.detail.sc* a);
   internal static extern unsafe void hqz(std.OptionalBase* a, uint _Count);
   internal static extern unsafe void hsr(std.tp* a);
   internal static extern unsafe Point2* hvk(Point2* _First, Point2* _Last, Point2* _Dest, std.rs* _Al, std._General_ptr_iterator_tag tag, std._Unused_parameter unused);
@@ -79,16 +78,16 @@ internal partial class Module1
   internal static extern unsafe void igk(std.nk _First, std.nk _Last, bool* _Val);
   internal static extern unsafe void igv(uint* _First, uint* _Last, uint* _Dest, std.tr* _Al);
   internal static extern unsafe void iis(boost.optional_detail.pl* a, boost.optional_detail.pl* rhs);
-  internal static extern unsafe void iji(std.fi* os, sbyte* x);
-  internal static extern unsafe void ijo(std.fi* os, Element* x);
-  internal static extern unsafe void jst(std.fi* os, int x);
+  internal static extern unsafe void OutputCString(std.fi* os, sbyte* x);
+  internal static extern unsafe void OutputElement(std.fi* os, Element* x);
+  internal static extern unsafe void OutputInt(std.fi* os, int x);
   [return: MarshalAs(UnmanagedType.U1)]
   internal static extern unsafe bool jrv(std.ds* fac, int mask, sbyte c);
   internal static extern unsafe sbyte jrx(std.ds* fac, sbyte c, sbyte deflt);
 
   internal static extern unsafe std.yx* jcc(std.zb* a);
   internal static extern unsafe void iyj(std.yl* a, std.yk* result, std.yj _Where);
-  internal static extern unsafe void iwr(std.yr* a);
+  internal static extern unsafe void DestroyYr(std.yr* a);
   [return: MarshalAs(UnmanagedType.U1)]
   internal static extern unsafe bool ivk(Json.Value.CZString* _Left, Json.Value.CZString* _Right);
   internal static extern unsafe Json.PathArgument* jfq(Json.PathArgument* _First, Json.PathArgument* _Last, Json.PathArgument* _Dest, std.zg* _Al);
@@ -105,7 +104,7 @@ internal partial class Module1
   internal static extern unsafe void SetStreamFlags(std.ios_base* _Iosbase, int _Newfmtflags);
   internal static extern unsafe void SetStreamFlagsMasked(std.ios_base* _Iosbase, int _Newfmtflags, int _Mask);
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static extern unsafe bool ixk(Json.Value* value, Json.CommentPlacement placement);
+  internal static extern unsafe bool HasComment(Json.Value* value, Json.CommentPlacement placement);
   internal static extern unsafe void jkj(VectorBase* a, Element* _Val);
   internal static extern unsafe void jms(std.aad* a);
   internal static extern unsafe std.aaf* jmz(std.aah* a, long _Next, long _Prev);
