@@ -23,7 +23,7 @@ internal partial class Module1
 	{
 		rg* left = *_Left;
 		*(long*)_Left = *(long*)_Right;
-		*(long*)_Right = (long)((ulong)left);
+		*(long*)_Right = (long)left;
 	}
 
 	internal unsafe static void NoOpNodeIteratorPair(NodeIterator* _Left, NodeIterator* _Right)
@@ -34,12 +34,12 @@ internal partial class Module1
 	{
 		sj* left = *_Left;
 		*(long*)_Left = *(long*)_Right;
-		*(long*)_Right = (long)((ulong)left);
+		*(long*)_Right = (long)left;
 	}
 
 	internal unsafe static hq* AssignFacetBaseHq(hq* self, _Facet_base* _Ptr)
 	{
-		*(long*)self = (long)((ulong)_Ptr);
+		*(long*)self = (long)_Ptr;
 		return self;
 	}
 
@@ -264,7 +264,7 @@ internal partial class Module1
 
 	internal unsafe static void DeallocateQzNode(uz* _Al, qz* _Ptr)
 	{
-		delete((void*)_Ptr, 80UL);
+		delete(_Ptr, 80UL);
 	}
 
 	internal unsafe static void NoOpPoint2Range(Point2* _First, Point2* _Last, rs* _Al)
@@ -441,7 +441,7 @@ internal partial class Module1
 
 	internal unsafe static hr* AssignFacetBaseHr(hr* self, _Facet_base* _Ptr)
 	{
-		*(long*)self = (long)((ulong)_Ptr);
+		*(long*)self = (long)_Ptr;
 		return self;
 	}
 
@@ -476,7 +476,7 @@ internal partial class Module1
 
 	internal unsafe static vh* AssignElementToVh(vh* self, Element* element)
 	{
-		*(long*)self = (long)((ulong)element);
+		*(long*)self = (long)element;
 		return self;
 	}
 
@@ -487,7 +487,7 @@ internal partial class Module1
 
 	internal unsafe static vi* AssignElementToVi(vi* self, Element* element)
 	{
-		*(long*)self = (long)((ulong)element);
+		*(long*)self = (long)element;
 		return self;
 	}
 
@@ -541,7 +541,7 @@ internal partial class Module1
 
 	internal unsafe static void AssignPoint2Iterator(Point2** _It, Point2* _UIt)
 	{
-		*(long*)_It = (long)((ulong)_UIt);
+		*(long*)_It = (long)_UIt;
 	}
 
 	internal unsafe static int* IdentityIntPointer(int* _Ptr)
@@ -566,7 +566,7 @@ internal partial class Module1
 
 	internal unsafe static void AssignIntIterator(int** _It, int* _UIt)
 	{
-		*(long*)_It = (long)((ulong)_UIt);
+		*(long*)_It = (long)_UIt;
 	}
 
 	internal unsafe static Buffer* IdentityBuffer(Buffer* _Val)
@@ -584,9 +584,9 @@ internal partial class Module1
 		DestroySc(self);
 		if ((flags & 1u) != 0u)
 		{
-			delete((void*)self, 144UL);
+			delete(self, 144UL);
 		}
-		return (void*)self;
+		return self;
 	}
 
 	internal unsafe static void NoOpVk(vk* self)
@@ -809,7 +809,7 @@ internal partial class Module1
 
 	internal unsafe static vs* InitVsFromPointer(vs* self, uint* _Parg, _Container_base0* _Pvector)
 	{
-		*(long*)self = (long)((ulong)_Parg);
+		*(long*)self = (long)_Parg;
 		return self;
 	}
 
@@ -824,7 +824,7 @@ internal partial class Module1
 
 	internal unsafe static void* ReinterpretAsVoidPointer(boost.optional_detail.to* self)
 	{
-		return (void*)self;
+		return self;
 	}
 
 	internal unsafe static nl* AdvanceNl(nl* self, long _Off)
@@ -835,7 +835,7 @@ internal partial class Module1
 
 	internal unsafe static nl* InitNlFromPointer(nl* self, uint* _Parg, _Container_base0* _Pvector)
 	{
-		*(long*)self = (long)((ulong)_Parg);
+		*(long*)self = (long)_Parg;
 		return self;
 	}
 
@@ -932,7 +932,7 @@ internal partial class Module1
 
 	internal unsafe static vh* AssignElementToVhThis(vh* self, Element* _This_arg)
 	{
-		*(long*)self = (long)((ulong)_This_arg);
+		*(long*)self = (long)_This_arg;
 		return self;
 	}
 
@@ -963,7 +963,7 @@ internal partial class Module1
 
 	internal unsafe static vi* AssignElementToViThis(vi* self, Element* _This_arg)
 	{
-		*(long*)self = (long)((ulong)_This_arg);
+		*(long*)self = (long)_This_arg;
 		return self;
 	}
 
@@ -1214,7 +1214,7 @@ internal partial class Module1
 
 	internal unsafe static vh* AssignElementToVhExact(vh* self, _Exact_args_t tag, Element* _This_arg)
 	{
-		*(long*)self = (long)((ulong)_This_arg);
+		*(long*)self = (long)_This_arg;
 		return self;
 	}
 
@@ -1225,7 +1225,7 @@ internal partial class Module1
 
 	internal unsafe static vi* AssignElementToViExact(vi* self, _Exact_args_t tag, Element* _This_arg)
 	{
-		*(long*)self = (long)((ulong)_This_arg);
+		*(long*)self = (long)_This_arg;
 		return self;
 	}
 
@@ -1256,7 +1256,7 @@ internal partial class Module1
 
 	internal unsafe static void AssignScIterator(boost.io.detail.sc** _It, boost.io.detail.sc* _UIt)
 	{
-		*(long*)_It = (long)((ulong)_UIt);
+		*(long*)_It = (long)_UIt;
 	}
 
 	internal unsafe static void NoOpNkRange(nk* _First, nk* _Last)

@@ -12,16 +12,16 @@ internal partial class Module1
     return _Where;
   }
 
-  internal static unsafe void DestroyExceptionPtr(std.exception_ptr* a) => Module1.__ExceptionPtrDestroy((void*) a);
+  internal static unsafe void DestroyExceptionPtr(std.exception_ptr* a) => Module1.__ExceptionPtrDestroy(a);
 
   [SpecialName]
   internal static unsafe std.exception_ptr* CopyExceptionPtr(std.exception_ptr* a, std.exception_ptr* _Rhs)
   {
-    Module1.__ExceptionPtrCopy((void*) a, (void*) _Rhs);
+    Module1.__ExceptionPtrCopy(a, _Rhs);
     return a;
   }
 
-  internal static unsafe sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, ulong _Count) => (sbyte*) Module1.memmove((void*) _First1, (void*) _First2, _Count);
+  internal static unsafe sbyte* MoveBytes(sbyte* _First1, sbyte* _First2, ulong _Count) => (sbyte*) Module1.memmove(_First1, _First2, _Count);
 
   internal static unsafe void CopyByte(sbyte* _Left, sbyte* _Right) => *_Left = *_Right;
 
@@ -113,7 +113,7 @@ internal partial class Module1
   internal static unsafe LongBlock8B* SetRendererInHandle(LongBlock8B* a, IGraphicsRenderer t)
   {
     GCHandle gcHandle = (GCHandle) new IntPtr(*(long*) a);
-    gcHandle.Target = (object) t;
+    gcHandle.Target = t;
     return a;
   }
 
@@ -130,7 +130,7 @@ internal partial class Module1
   [SecuritySafeCritical]
   internal static unsafe LongBlock8B* AllocateHandle(LongBlock8B* a)
   {
-    IntPtr num = (IntPtr) GCHandle.Alloc((object) null);
+    IntPtr num = (IntPtr) GCHandle.Alloc(null);
     *(long*) a = (long) num.ToPointer();
     return a;
   }
@@ -240,7 +240,7 @@ internal partial class Module1
     }
     else
     {
-      voidPtr = _Count != 0UL ? Module1.@new(_Count) : (void*) null;
+      voidPtr = _Count != 0UL ? Module1.@new(_Count) : null;
     }
     return (sbyte*) voidPtr;
   }
@@ -336,7 +336,7 @@ internal partial class Module1
     ulong num = _Count * 88UL;
     if (209622091746699450UL < _Count)
       num = ulong.MaxValue;
-    void* ptr = num >= 4096UL ? Module1.AllocateAligned(num) : (num != 0UL ? Module1.@new(num) : (void*) null);
+    void* ptr = num >= 4096UL ? Module1.AllocateAligned(num) : (num != 0UL ? Module1.@new(num) : null);
     return (std.ListNode*) ptr;
   }
 
@@ -359,7 +359,7 @@ internal partial class Module1
 
   internal static unsafe std.NodeSlot* ReturnNodeSlot(std.NodeSlot* _Val) => _Val;
 
-  internal static unsafe void DeallocateNodeMemory(std.NodeAllocator* _Al, std.ListNode* _Ptr) => Module1.@delete((void*) _Ptr, 88UL);
+  internal static unsafe void DeallocateNodeMemory(std.NodeAllocator* _Al, std.ListNode* _Ptr) => Module1.@delete(_Ptr, 88UL);
 
   internal static unsafe sbyte** ReturnSbytePtrPtr(sbyte** _Val) => _Val;
 
@@ -371,7 +371,7 @@ internal partial class Module1
 
   internal static unsafe std.Buffer* ReturnBuffer(std.Buffer* _Val) => _Val;
 
-  internal static unsafe void* AllocateRaw(ulong _Bytes) => _Bytes >= 4096UL ? Module1.AllocateAligned(_Bytes) : (_Bytes != 0UL ? Module1.@new(_Bytes) : (void*) null);
+  internal static unsafe void* AllocateRaw(ulong _Bytes) => _Bytes >= 4096UL ? Module1.AllocateAligned(_Bytes) : (_Bytes != 0UL ? Module1.@new(_Bytes) : null);
 
   internal static unsafe std.ListHead* ReturnListHead(std.ListHead* _Val) => _Val;
 
@@ -399,7 +399,7 @@ internal partial class Module1
     ulong num = _Count * 32UL;
     if (576460752303423487UL < _Count)
       num = ulong.MaxValue;
-    void* ptr = num >= 4096UL ? Module1.AllocateAligned(num) : (num != 0UL ? Module1.@new(num) : (void*) null);
+    void* ptr = num >= 4096UL ? Module1.AllocateAligned(num) : (num != 0UL ? Module1.@new(num) : null);
     return (std.Element*) ptr;
   }
 
@@ -474,7 +474,7 @@ internal partial class Module1
   internal static unsafe std.Element* CastNodeFactoryToElement(std.NodeFactory* a, std.NodeSlot* _Val) => (std.Element*) _Val;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool LessElement(std.NodeIterator* a, std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
+  internal static unsafe bool LessElement(std.NodeIterator* a, std.Element* _Left, std.Element* _Right) => Module1.CompareElements(_Left, _Right) < 0;
 
   internal static unsafe std.NodeIterator* CastListIteratorBaseToNodeIterator(std.ListIteratorBase* a) => (std.NodeIterator*) a;
 
@@ -489,7 +489,7 @@ internal partial class Module1
   internal static unsafe std.Element* CastNodeSlotToElement(std.NodeSlot* _Val) => (std.Element*) _Val;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool LessElementAlt(std.Element* _Left, std.Element* _Right) => (long) Module1.CompareElements(_Left, _Right) < 0L;
+  internal static unsafe bool LessElementAlt(std.Element* _Left, std.Element* _Right) => Module1.CompareElements(_Left, _Right) < 0;
 
   internal static unsafe ulong MaxNodeCount(std.NodeFactory* a) => 209622091746699450;
 
@@ -524,7 +524,7 @@ internal partial class Module1
   internal static ulong MaxUlongValue() => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal static unsafe bool EqualChars(sbyte* _Left, sbyte* _Right) => (int) *_Left == (int) *_Right;
+  internal static unsafe bool EqualChars(sbyte* _Left, sbyte* _Right) => *_Left == *_Right;
 
   internal static unsafe sbyte ToSbyte(int* _Meta) => (sbyte) * _Meta;
 
@@ -535,10 +535,7 @@ internal partial class Module1
 
   internal static unsafe int NormalizeEof(int* _Meta)
   {
-    int num = *_Meta;
-    long num1 = (long) num;
-    int num2 = num;
-    return num1 == -1 ? 0 : num2;
+    return *_Meta == -1 ? 0 : *_Meta;
   }
 
   internal static int EofValue() => -1;
