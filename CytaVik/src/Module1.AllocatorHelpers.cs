@@ -789,7 +789,7 @@ internal partial class Module1
 
 	internal unsafe static ulong MaxULongLimit(pk* self)
 	{
-		return 9223372036854775807UL;
+		return long.MaxValue;
 	}
 
 	internal unsafe static locale* ReinterpretOptionalAsLocale(boost.optional_detail.to* self)

@@ -54,7 +54,7 @@ internal partial class Module1
   [SpecialName]
   internal static unsafe std.CopyHolder* CopyHolderPassThrough(std.CopyHolder* a, std.CopyHolder* A_1) => a;
 
-  internal static long MaxLongValue() => 9223372036854775807 /*0x7FFFFFFFFFFFFFFF*/;
+  internal static long MaxLongValue() => long.MaxValue;
 
   internal static ulong ReturnCount(ulong _Count) => _Count;
 
@@ -224,7 +224,7 @@ internal partial class Module1
   {
   }
 
-  internal static unsafe ulong MaxBytesValue(std.Element* a) => 9223372036854775807 /*0x7FFFFFFFFFFFFFFF*/;
+  internal static unsafe ulong MaxBytesValue(std.Element* a) => long.MaxValue;
 
   internal static unsafe ulong* LargerPointer(ulong* _Left, ulong* _Right)
   {
@@ -283,7 +283,7 @@ internal partial class Module1
 
   internal static unsafe std.ByteBuffer* CastStringBaseAltToByteBufferAlt(std.StringBaseAlt* a) => (std.ByteBuffer*) a;
 
-  internal static unsafe ulong MaxSizeValue(std.ByteBuffer* A_0) => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
+  internal static unsafe ulong MaxSizeValue(std.ByteBuffer* A_0) => ulong.MaxValue;
 
   internal static unsafe std.ListEnd* CastListProxyToListEnd(std.ListProxy* a) => (std.ListEnd*) a;
 
@@ -521,7 +521,7 @@ internal partial class Module1
 
   internal static unsafe std.VectorBase* ReturnVectorBaseArgAlt(std.VectorBase* _Arg) => _Arg;
 
-  internal static ulong MaxUlongValue() => 18446744073709551615 /*0xFFFFFFFFFFFFFFFF*/;
+  internal static ulong MaxUlongValue() => ulong.MaxValue;
 
   [return: MarshalAs(UnmanagedType.U1)]
   internal static unsafe bool EqualChars(sbyte* _Left, sbyte* _Right) => *_Left == *_Right;
