@@ -245,9 +245,9 @@ namespace CytaVik.WindowsForms.Player
       {
         if (this.m_currentTime == value)
           return;
-        DateTime dateTime = this.m_currentTime;
+        DateTime previousTime = this.m_currentTime;
         this.m_currentTime = value;
-        this.CurrentTimeChanged?.Invoke(this, new ValueChangedEventArgs<DateTime>(dateTime, this.m_currentTime));
+        this.CurrentTimeChanged?.Invoke(this, new ValueChangedEventArgs<DateTime>(previousTime, this.m_currentTime));
       }
     }
 
@@ -299,10 +299,10 @@ namespace CytaVik.WindowsForms.Player
       {
         if (this.m_videoSize == value)
           return;
-        Size size = this.m_videoSize;
+        Size previousSize = this.m_videoSize;
         this.m_videoSize = value;
         this.SetVideoRendererBounds();
-        this.VideoSizeChanged?.Invoke(this, new ValueChangedEventArgs<Size>(size, this.m_videoSize));
+        this.VideoSizeChanged?.Invoke(this, new ValueChangedEventArgs<Size>(previousSize, this.m_videoSize));
       }
     }
 
@@ -564,9 +564,9 @@ namespace CytaVik.WindowsForms.Player
     {
       if (this.m_currentState == value)
         return;
-      StreamState currentState = this.m_currentState;
+      StreamState previousState = this.m_currentState;
       this.m_currentState = value;
-      this.CurrentStateChanged?.Invoke(this, new StreamStateChangedEventArgs(currentState, this.m_currentState, errorCode, errorMessage));
+      this.CurrentStateChanged?.Invoke(this, new StreamStateChangedEventArgs(previousState, this.m_currentState, errorCode, errorMessage));
     }
 
     /// <summary>
@@ -730,7 +730,7 @@ namespace CytaVik.WindowsForms.Player
     /// "*.PNG" becomes ".PNG" after Substring(1) and is compared with the upper-cased extension. If
     /// nothing matches, the JPEG encoder found during the scan is used. Quality is set to 75.
     /// </summary>
-    private static void SaveImage(string fileName, System.Drawing.Bitmap sn)
+    private static void SaveImage(string fileName, System.Drawing.Bitmap snapshot)
     {
       ImageCodecInfo encoder = null;
       ImageCodecInfo[] imageEncoders = ImageCodecInfo.GetImageEncoders();
@@ -753,7 +753,7 @@ namespace CytaVik.WindowsForms.Player
       }
       EncoderParameters encoderParams = new EncoderParameters(1);
       encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 75L);
-      sn.Save(fileName, encoder, encoderParams);
+      snapshot.Save(fileName, encoder, encoderParams);
     }
 
     /// <summary>
